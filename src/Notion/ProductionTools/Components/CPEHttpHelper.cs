@@ -800,7 +800,7 @@ namespace Notion.ProductionTools.Components
                 {
                     string retMsg = "";
                     string command = "echo 0 > /sys/class/leds/led_ota/brightness";
-                    SSH.SSHModelHelper.GetInstance().Connect().RunSSHCommand(command, ref retMsg, ref msg);
+                    SSHModelHelper.GetInstance().Connect().RunSSHCommand(command, ref retMsg, ref msg);
                 }
                 else
                 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Security.Cryptography;
 using Notion.ProductionTools.AllEnum;
 using Notion.ProductionTools.Languages;
-using Notion.ProductionTools.DataSource;
 using System.Windows.Forms;
 
 namespace Notion.ProductionTools.Config

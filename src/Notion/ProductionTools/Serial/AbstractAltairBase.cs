@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using Notion.ProductionTools.Serial.Base;
 using Renci.SshNet;
 using Newtonsoft.Json;
-using static Notion.ProductionTools.AllEnum;
+using Notion.ProductionTools.AllEnum;
 
 namespace Notion.ProductionTools.Serial
 {
@@ -2615,6 +2615,90 @@ namespace Notion.ProductionTools.Serial
         public virtual bool GetCurCard(ref string cur, ref string msg)
         {
             return true;
+        }
+
+        public virtual bool BTCheck(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTCheck]";
+            return false;
+        }
+
+        public virtual bool BTClose(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTClose]";
+            return false;
+        }
+
+        public virtual bool ChangeMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ChangeMode]";
+            return false;
+        }
+
+        public virtual bool SelectNewwork(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SelectNewwork]";
+            return false;
+        }
+
+        public virtual bool SetNetworkport(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetNetworkport]";
+            return false;
+        }
+
+        public virtual bool SetWifiFastWay(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetWifiFastWay]";
+            return false;
+        }
+
+        public virtual bool ReadNal(ref string nal, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadNal]";
+            return false;
+        }
+
+        public virtual bool WriteNal(string nal, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteNal]";
+            return false;
+        }
+
+        public virtual bool ReadDeviceModel(ref string deviceModel, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadDeviceModel]";
+            return false;
+        }
+
+        public virtual bool WriteDeviceModel(string deviceModel, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteDeviceModel]";
+            return false;
+        }
+
+        public virtual bool ReadCustomerCode(ref string customerCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadCustomerCode]";
+            return false;
+        }
+
+        public virtual bool WriteCustomerCode(string customerCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteCustomerCode]";
+            return false;
+        }
+
+        public virtual bool ReadShortCode(ref string shortCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadShortCode]";
+            return false;
+        }
+
+        public virtual bool WriteShortCode(string shortCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteShortCode]";
+            return false;
         }
     }
 }

@@ -252,6 +252,30 @@ namespace Notion.ProductionTools.Serial
             return false;
         }
 
+        public virtual bool SelectNewwork(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SelectNewwork]";
+            return false;
+        }
+
+        public virtual bool ChangeMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ChangeMode]";
+            return false;
+        }
+
+        public virtual bool BTCheck(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTCheck]";
+            return false;
+        }
+
+        public virtual bool BTClose(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTClose]";
+            return false;
+        }
+
         public virtual bool SetWifiFastWay(ref string msg)
         {
             string atCmd = "";

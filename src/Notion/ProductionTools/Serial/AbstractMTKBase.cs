@@ -24,7 +24,7 @@ namespace Notion.ProductionTools.Serial
             return false;
         }
 
-        protected bool SetNetworkport(ref string msg)
+        public bool SetNetworkport(ref string msg)
         {
             return false;
         }
@@ -36,8 +36,41 @@ namespace Notion.ProductionTools.Serial
         /// </summary>
         /// <param name="msg"></param>
         /// <returns></returns>
-        protected bool BTClose(ref string msg)
+        public bool BTClose(ref string msg)
         {
+            return false;
+        }
+
+        /// <summary>
+        /// 蓝牙检测
+        /// </summary>
+        /// <param name="msg"></param>
+        /// <returns></returns>
+        public virtual bool BTCheck(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTCheck]";
+            return false;
+        }
+
+        /// <summary>
+        /// 强制切换非生产模式
+        /// </summary>
+        /// <param name="msg"></param>
+        /// <returns></returns>
+        public virtual bool ChangeMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ChangeMode]";
+            return false;
+        }
+
+        /// <summary>
+        /// 选择模式
+        /// </summary>
+        /// <param name="msg"></param>
+        /// <returns></returns>
+        public virtual bool SelectNewwork(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SelectNewwork]";
             return false;
         }
 

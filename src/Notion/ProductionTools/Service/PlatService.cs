@@ -3514,7 +3514,7 @@ namespace Notion.ProductionTools.Service
         {
             if (Global.Controlled)
             {
-                string url = "http://oa.vendor.example/system/e/api/sw/tools/optlog/save";
+                string url = SystemConfig.GetConfigData("OptLogAddress", "http://oa.vendor.example/system/e/api/sw/tools/optlog/save");
                 string imei = "";
                 string pcbasn = "";
                 string sn = "";

@@ -1,7 +1,6 @@
 using System;
 using NLog;
 using System.Windows.Forms;
-using Tamir.SharpSsh.jsch;
 
 namespace Notion.ProductionTools.Service
 {

@@ -47,7 +47,6 @@ namespace Notion.ProductionTools.UC
             }
     
             string msg = "";
-            // sendcmd sleeps 1 s on the UI thread, so the form does not respond meanwhile.
             bool succ = sendcmd(ref msg);
             if (succ)
             {
@@ -60,16 +59,13 @@ namespace Notion.ProductionTools.UC
         }
 
         /// <summary>
-        /// 需要自定义实现该方法
+        /// 执行这一行的任务（CommonReadClass.Job），返回任务的结果和msg
         /// </summary>
         /// <param name="msg"></param>
         /// <returns></returns>
         public bool sendcmd(ref string msg)
         {
-            System.Threading.Thread.Sleep(1000);
-            
-            msg = this._thisclass.Title + "succ" + this.tbparam.Text.Trim();
-            return true;
+            return this._thisclass.Job(this.tbparam.Text.Trim(), ref msg);
         }
 
         private void tbparam_TextChanged(object sender, EventArgs e)

@@ -4,10 +4,7 @@ namespace Notion.ProductionTools.Serial.Base
     using System.Collections;
     using System.Collections.Generic;
     using Newtonsoft.Json;
-    using Notion.ProductionTools.Common;
     using Notion.ProductionTools.Components;
-    using Notion.ProductionTools.Helper;
-    using Notion.ProductionTools.Serial.Base.Solution;
     using Notion.ProductionTools.AllEnum;
 
 

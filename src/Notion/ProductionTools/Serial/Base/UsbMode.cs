@@ -2,9 +2,7 @@ namespace Notion.ProductionTools.Serial.Base
 {
     using System;
     using Notion.ProductionTools.AllEnum;
-    using Notion.ProductionTools.Common;
     using Notion.ProductionTools.Components;
-    using Notion.ProductionTools.Helper;
 
     /// <summary>
     /// USB mode is set over the serial AT port, not SSH; each call opens a port from

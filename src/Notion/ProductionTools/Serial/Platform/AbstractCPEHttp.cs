@@ -479,6 +479,216 @@ namespace Notion.ProductionTools.Serial.Platform
         {
             return CPEHttpHelper.GetInstance().Connect().WriteScreanInfo(ref shortCode, ref msg, 3);
         }
+
+        public virtual bool BTClose(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTClose]";
+            return false;
+        }
+
+        public virtual bool BTCheck(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BTCheck]";
+            return false;
+        }
+
+        public virtual bool SetCalBanks(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetCalBanks]";
+            return false;
+        }
+
+        public virtual bool SetNotCalBanks(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetNotCalBanks]";
+            return false;
+        }
+
+        public virtual bool SelectNewwork(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SelectNewwork]";
+            return false;
+        }
+
+        public virtual bool ReadCalResult(ref string calResult, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadCalResult]";
+            return false;
+        }
+
+        public virtual bool SetSinagleMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetSinagleMode]";
+            return false;
+        }
+
+        public virtual bool SetNotSinagleMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetNotSinagleMode]";
+            return false;
+        }
+
+        public virtual bool ReadSinagle(ref SinagleModeType mode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadSinagle]";
+            return false;
+        }
+
+        public virtual bool ReadRSSI(ref string rssi, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadRSSI]";
+            return false;
+        }
+
+        public virtual bool OpenFlightMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[OpenFlightMode]";
+            return false;
+        }
+
+        public virtual bool CloseFlightMode(ref string rssi, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CloseFlightMode]";
+            return false;
+        }
+
+        public virtual bool ReadFlightMode(ref FlightModeType flightMode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadFlightMode]";
+            return false;
+        }
+
+        public virtual bool CheckATValid(string password, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CheckATValid]";
+            return false;
+        }
+
+        public virtual bool OpenRealtekwifiOpt(ref string strRes, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[OpenRealtekwifiOpt]";
+            return false;
+        }
+
+        public virtual bool WindowsMifiUSBMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WindowsMifiUSBMode]";
+            return false;
+        }
+
+        public virtual bool LinuxMifiUSBMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[LinuxMifiUSBMode]";
+            return false;
+        }
+
+        public virtual bool ReadMifiUSBMode(ref string usbMode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadMifiUSBMode]";
+            return false;
+        }
+
+        public virtual bool SwitchBank2OSDMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SwitchBank2OSDMode]";
+            return false;
+        }
+
+        public virtual bool ReadBANKS(ref string banks, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadBANKS]";
+            return false;
+        }
+
+        public virtual bool IMSIUnLock(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[IMSIUnLock]";
+            return false;
+        }
+
+        public virtual bool ReadMAC(ref string mac, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadMAC]";
+            return false;
+        }
+
+        public virtual bool CheckAsrFlag(string chsumValue, ref string mode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CheckAsrFlag]";
+            return false;
+        }
+
+        public virtual bool CalibrationVoltage(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CalibrationVoltage]";
+            return false;
+        }
+
+        public virtual bool SwitchUserMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SwitchUserMode]";
+            return false;
+        }
+
+        public virtual bool AddUser(string user, string password, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[AddUser]";
+            return false;
+        }
+
+        public virtual bool DelUser(string user, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[DelUser]";
+            return false;
+        }
+
+        public virtual bool DeleteIMSIInfo(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[DeleteIMSIInfo]";
+            return false;
+        }
+
+        public virtual bool CloseAPPOWERIND(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CloseAPPOWERIND]";
+            return false;
+        }
+
+        public virtual bool ReadCIMI(ref string cimi, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadCIMI]";
+            return false;
+        }
+
+        public virtual bool CPIN(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CPIN]";
+            return false;
+        }
+
+        public virtual bool MEPCG(ref string res, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[MEPCG]";
+            return false;
+        }
+
+        public virtual bool SDIO3(ProductionModeType mode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SDIO3]";
+            return false;
+        }
+
+        public virtual bool BandSupport(ref string bandSupport, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[BandSupport]";
+            return false;
+        }
+
+        public virtual bool SyncBandGki(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SyncBandGki]";
+            return false;
+        }
     }
 
 }

@@ -1,7 +1,6 @@
 using Notion.ProductionTools;
 using Notion.ProductionTools.AllEnum;
 using Notion.ProductionTools.Components;
-using Tamir.SharpSsh.jsch;
 using System;
 using System.Linq;
 using System.Threading;
@@ -1876,7 +1875,7 @@ namespace Notion.ProductionTools.Serial.Platform
         /// <summary>
         /// 选择模式
         /// </summary>
-        public bool SelectNewwork(ref string msg)
+        public override bool SelectNewwork(ref string msg)
         {
             String cmd1 = "";
             cmd1 = "AT*DIAGSWITCH?";

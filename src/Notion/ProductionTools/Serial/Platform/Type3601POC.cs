@@ -1,5 +1,4 @@
 using Notion.ProductionTools.Components;
-using Notion.ProductionTools.util;
 using System;
 using System.Linq;
 using System.Threading;
@@ -1094,6 +1093,90 @@ namespace Notion.ProductionTools.Serial.Platform
                 msg = "蓝牙关闭失败";
                 return false;
             }
+        }
+
+        public virtual bool ChangeMode(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ChangeMode]";
+            return false;
+        }
+
+        public virtual bool SelectNewwork(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SelectNewwork]";
+            return false;
+        }
+
+        public virtual bool SetNetworkport(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetNetworkport]";
+            return false;
+        }
+
+        public virtual bool SetWifiFastWay(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[SetWifiFastWay]";
+            return false;
+        }
+
+        public virtual bool CheckTypeA(ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[CheckTypeA]";
+            return false;
+        }
+
+        public virtual bool ReadVerInternal(ref string cpVerInter, ref string cpVerTimeInter, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadVerInternal]";
+            return false;
+        }
+
+        public virtual bool ReadNal(ref string nal, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadNal]";
+            return false;
+        }
+
+        public virtual bool WriteNal(string nal, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteNal]";
+            return false;
+        }
+
+        public virtual bool ReadDeviceModel(ref string deviceModel, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadDeviceModel]";
+            return false;
+        }
+
+        public virtual bool WriteDeviceModel(string deviceModel, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteDeviceModel]";
+            return false;
+        }
+
+        public virtual bool ReadCustomerCode(ref string customerCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadCustomerCode]";
+            return false;
+        }
+
+        public virtual bool WriteCustomerCode(string customerCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteCustomerCode]";
+            return false;
+        }
+
+        public virtual bool ReadShortCode(ref string shortCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[ReadShortCode]";
+            return false;
+        }
+
+        public virtual bool WriteShortCode(string shortCode, ref string msg)
+        {
+            msg = Global.language.msgLan.NOFunction + "[WriteShortCode]";
+            return false;
         }
     }
 }

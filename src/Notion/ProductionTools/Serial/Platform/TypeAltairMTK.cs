@@ -4,7 +4,6 @@ using System.Management;
 using Newtonsoft.Json;
 using Notion.ProductionTools.Components;
 using Notion.ProductionTools;
-using Notion.ProductionTools.Xml;
 
 namespace Notion.ProductionTools.Serial.Platform
 {
