@@ -80,13 +80,26 @@ namespace Notion.ProductionTools
 
         public void ShowConfig()
         {
-            using (FrmConfig frm = new FrmConfig())
+            using (FrmConfig frm = CreateConfig())
             {
-                frm.PlatformChanged += type => LoadRows();
-                frm.LanguageChanged += () => { BindText(); LoadRows(); };
-                if (frm.ShowDialog(this) == DialogResult.OK) netResult = frm.NetResult;
+                frm.ShowDialog(this);
             }
-            RefreshNetState();
+        }
+
+        /// <summary>
+        /// 配置窗口：平台或语言变化时重建功能行并重新显示文本，确定后刷新联网状态
+        /// </summary>
+        public FrmConfig CreateConfig()
+        {
+            FrmConfig frm = new FrmConfig();
+            frm.PlatformChanged += type => LoadRows();
+            frm.LanguageChanged += () => { BindText(); LoadRows(); };
+            frm.FormClosed += (s, e) =>
+            {
+                if (frm.DialogResult == DialogResult.OK) netResult = frm.NetResult;
+                RefreshNetState();
+            };
+            return frm;
         }
 
         /// <summary>

@@ -232,6 +232,8 @@ namespace Notion.ProductionTools.Languages
 			msgLan.pp2CalibrationFail = GetstringFromNullorString(DicLanguage, "pp2CalibrationFail");
 			msgLan.ReadSSIDSucc = GetstringFromNullorString(DicLanguage, "ReadSSIDSucc");
 			msgLan.ReadSSIDFail = GetstringFromNullorString(DicLanguage, "ReadSSIDFail");
+			msgLan.Read5gSSIDSucc = GetstringFromNullorString(DicLanguage, "Read5gSSIDSucc");
+			msgLan.Read5gSSIDFail = GetstringFromNullorString(DicLanguage, "Read5gSSIDFail");
 			msgLan.ReadWIFIKEYSucc = GetstringFromNullorString(DicLanguage, "ReadWIFIKEYSucc");
 			msgLan.ReadWIFIKEYFail = GetstringFromNullorString(DicLanguage, "ReadWIFIKEYFail");
 			msgLan.ReadWifiStrengthSucc = GetstringFromNullorString(DicLanguage, "ReadWifiStrengthSucc");
@@ -367,6 +369,12 @@ namespace Notion.ProductionTools.Languages
 			msgLan.CloseApp = GetstringFromNullorString(DicLanguage, "CloseApp");
 			msgLan.ExistKeyTestFail = GetstringFromNullorString(DicLanguage, "ExistKeyTestFail");
 			msgLan.ExistKeyTestSucc = GetstringFromNullorString(DicLanguage, "ExistKeyTestSucc");
+			msgLan.AddUserSucc = GetstringFromNullorString(DicLanguage, "AddUserSucc");
+			msgLan.AddUserFail = GetstringFromNullorString(DicLanguage, "AddUserFail");
+			msgLan.GetMACAddressSucc = GetstringFromNullorString(DicLanguage, "GetMACAddressSucc");
+			msgLan.GetMACAddressFail = GetstringFromNullorString(DicLanguage, "GetMACAddressFail");
+			msgLan.SetUSBModeSucc = GetstringFromNullorString(DicLanguage, "SetUSBModeSucc");
+			msgLan.SetUSBModeFail = GetstringFromNullorString(DicLanguage, "SetUSBModeFail");
             msgLan.CPEDeviceRebootMsg = GetstringFromNullorString(DicLanguage, "CPEDeviceRebootMsg");
 			msgLan.CurrentLessHold = GetstringFromNullorString(DicLanguage, "CurrentLessHold");
 			msgLan.ReadVCARDFail = GetstringFromNullorString(DicLanguage, "ReadVCARDFail");

@@ -289,9 +289,7 @@ namespace Notion.ProductionTools.Serial
                 atCmd = "AT+WIFIRESTART";
             }
             string result = ExecCmd(atCmd, ref msg);
-            // Requires the whole result to equal "OK". A reply that contains OK among other text
-            // is reported as false.
-            return "OK".Equals(result);
+            return -1 != result.IndexOf("OK");
         }
 
         protected string ExecCmd(string atCmd, ref string msg, bool ssh = false, bool log = true)
@@ -660,7 +658,7 @@ namespace Notion.ProductionTools.Serial
             string atCmd = "AT+RSTSET";
 
             // PowerBank builds power the device off instead of sending RSTSET.
-            if (Global.appConfig.PowerBank.Equals("YES"))
+            if ("YES".Equals(Global.appConfig.PowerBank))
             {
                 atCmd = "AT+POWEROFF";
             }
@@ -1222,7 +1220,8 @@ namespace Notion.ProductionTools.Serial
             string atCmd = "AT*PROD_DONE";
             string res = ExecCmd(atCmd, ref msg);
             msg = res;
-            // Always returns false. msg receives the raw reply.
+            // msg receives the raw reply.
+            result = -1 != res.IndexOf("OK");
             return result;
         }
 

@@ -2464,6 +2464,10 @@ namespace Notion.ProductionTools.Service
             foreach (string cmd in cmds)
             {
                 recvStr = tool.SyncSendData(cmd, ref msg, "\r\n", true);
+                if (-1 == recvStr.IndexOf("OK"))
+                {
+                    return false;
+                }
             }
             msg = "设置锁网成功!";
 

@@ -258,7 +258,7 @@ namespace Notion.ProductionTools.UC
 
         public void SetLanguage(AllEnum.LanguageType type)
         {
-            if (cboPlateform.Items.Count > 0)
+            if (cboLanguage.Items.Count > 0)
             {
                 cboLanguage.SelectedIndex = (int)type - 1;
             }

@@ -311,7 +311,7 @@ namespace Notion.ProductionTools.UC
         /// <param name="type">语言类型：中文/英文</param>
         public void SetLanguage(LanguageType type)
         {
-            if (cboPlateform.Items.Count > 0)
+            if (cboLanguage.Items.Count > 0)
             {
                 // Combo index is the enum value minus one: items are added Chinese then English,
                 // so Chinese is 1 and English is 2.

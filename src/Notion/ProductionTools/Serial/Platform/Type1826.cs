@@ -1522,7 +1522,7 @@ namespace Notion.ProductionTools.Serial.Platform
             response = sp.SyncSendData(cmd, ref msg, "\r\n", true);
 
             //gki导入到GKI缓存区域
-            cmd = "AT*MRD_CDF=W,TTPCom_NRAM2_ABMM_WRITEABLE_DATA,gki";
+            cmd = "AT*MRD_CDF=W,TTPCom_NRAM2_ABMM_WRITEABLE_DATA.gki";
             response = sp.SyncSendData(cmd, ref msg, "\r\n", true);
 
             if (response.IndexOf("OK") == -1)
