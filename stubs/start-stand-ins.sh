@@ -79,6 +79,9 @@ start() {
     ensure_user "$SSH_USER" "$SSH_PASSWORD"
     ensure_user test "$TEST_PASSWORD"
     mkdir -p /run/sshd
+    # the login user runs a copy: the repository may sit below a directory it cannot enter (e.g. /root)
+    rm -rf "$RUN/device" && mkdir -p "$RUN/device" && cp "$STUBS"/device/*.py "$STUBS"/device/state.json "$RUN/device/" || return 1
+    chmod a+rx "$RUN" && chmod -R a+rX "$RUN/device"
     for type in ed25519 ecdsa; do
         [ -f "$RUN/ssh_host_${type}_key" ] || ssh-keygen -q -t $type -N '' -f "$RUN/ssh_host_${type}_key" || return 1
     done
@@ -99,7 +102,7 @@ PrintMotd no
 PrintLastLog no
 MaxStartups 100
 MaxSessions 100
-ForceCommand /usr/bin/env DEVICE_STATE=$DEVICE_STATE DEVICE_MODULE_IP=$MODULE_IP PYTHONDONTWRITEBYTECODE=1 $PYTHON $STUBS/device/device.py ssh
+ForceCommand /usr/bin/env DEVICE_STATE=$DEVICE_STATE DEVICE_MODULE_IP=$MODULE_IP PYTHONDONTWRITEBYTECODE=1 $PYTHON $RUN/device/device.py ssh
 EOF
     if ! alive "$(cat "$RUN/sshd.pid" 2>/dev/null)"; then
         /usr/sbin/sshd -f "$RUN/sshd_config" -E "$RUN/sshd.log" || return 1

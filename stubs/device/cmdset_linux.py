@@ -3,7 +3,9 @@
 # iwpriv (Realtek efuse, MediaTek e2p words), ifconfig, lsmod/insmod, killall, reboot, serial_atcmd, sysupgrade/mtd,
 # md5sum, and the ubus objects the CP code and Serial/Base/Ubus.cs call. Everything reads and writes the device state.
 import hashlib
+import re
 
+import cmdset_cp
 import core
 from core import sh, ubus, vfile, Fail, norm_mac, colon_mac
 
@@ -155,7 +157,6 @@ def p_cp(dev, argv, stdin):
 
 @sh("grep")
 def p_grep(dev, argv, stdin):
-    import re
     opts = [a for a in argv[1:] if a.startswith("-")]
     rest = [a for a in argv[1:] if not a.startswith("-")]
     if not rest:
@@ -559,7 +560,6 @@ def u_get_sn_imei(dev, args):
 
 @ubus("version", "set_sn_imei_info")
 def u_set_sn_imei(dev, args):
-    import cmdset_cp
     for key, field in (("pcbasn", "pcbasn"), ("sn", "sn"), ("imei", "imei")):
         if key in args:
             value = cmdset_cp.check_value(field, str(args[key]))
@@ -594,7 +594,6 @@ def u_atcmd(dev, args):
 
 @ubus("project_config", "get_lock_plmn_info")
 def u_lock_plmn(dev, args):
-    import cmdset_cp
     return {"plmn_info": {"MEPCG": cmdset_cp.mepcg_text(dev.s)}}
 
 

@@ -9,6 +9,10 @@
 #   before handlers without profiles. A command set that answers a command another set already answers, in another
 #   layout, registers it with profiles; the device's profile (state.json "profile") says which family the device is.
 # - run_at(dev, line) -> Reply; format_reply(); run_shell(dev, cmdline) -> (stdout, stderr, exit code).
+# Adding a command set: a new stubs/device/cmdset_<family>.py that imports core and registers its handlers; new state
+# keys go into state.json (a running state file gets missing top-level keys from it). Other front ends (e.g. the web
+# API) do:  with state.locked() as s: dev = core.Device(s, "web"); ...  and start from stubs/start-stand-ins.sh
+# with start_bg. Try commands with `device.py at 'AT...'` and `device.py sh 'cmd'`.
 import json
 import re
 import shlex

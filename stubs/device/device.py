@@ -36,8 +36,10 @@ def log(text):
 
 
 def answer_at(line, host="serial"):
-    """(echo wanted, reply text) for one AT command line."""
+    """(echo wanted, reply text) for one AT command line; nothing at all while state["serial_silent"] is set."""
     with state.locked() as s:
+        if s.get("serial_silent") and host == "serial":
+            return False, ""
         dev = core.Device(s, host)
         try:
             reply = core.run_at(dev, line)

@@ -193,7 +193,7 @@ namespace Notion.ProductionTools
             {
                 oleDbConnection.Close();
                 msg = ex.Message;
-                return true;
+                return false;
             }
         }
         /// <summary>

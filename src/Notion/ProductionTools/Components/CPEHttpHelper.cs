@@ -1189,7 +1189,7 @@ namespace Notion.ProductionTools.Components
             GetData(datagram);
             cpVerInter = SubStringEx(Result, "<internal_baseband_version>", "</internal_baseband_version>");
             cpVerTimeInter = SubStringEx(Result, "<internal_baseband_build_time>", "</internal_baseband_build_time>");
-            msg = Global.language.msgLan.ReadCPVerSucc;
+            msg = !string.IsNullOrEmpty(cpVerInter) ? Global.language.msgLan.ReadCPVerSucc : Global.language.msgLan.ReadCPVerFail;
             return !string.IsNullOrEmpty(cpVerInter);
         }
 
@@ -1254,7 +1254,7 @@ namespace Notion.ProductionTools.Components
                                    + "</RGW>";
             GetData(datagram);
             band = SubStringEx(Result, "<strband>", "</strband>");
-            msg = Global.language.msgLan.ReadBANDSucc;
+            msg = !string.IsNullOrEmpty(band) ? Global.language.msgLan.ReadBANDSucc : Global.language.msgLan.ReadBANDFail;
             return !string.IsNullOrEmpty(band);
         }
 
@@ -1416,7 +1416,7 @@ namespace Notion.ProductionTools.Components
                                    + "</RGW>";
             GetData(datagram);
             band = SubStringEx(Result, "<lteband>", "</lteband>");
-            msg = Global.language.msgLan.ReadBANDSucc+"[Lte]";
+            msg = !string.IsNullOrEmpty(band) ? Global.language.msgLan.ReadBANDSucc+"[Lte]" : Global.language.msgLan.ReadBANDFail+"[Lte]";
             return !string.IsNullOrEmpty(band);
         }
 
@@ -1510,7 +1510,7 @@ namespace Notion.ProductionTools.Components
                                    + "</RGW>";
             GetData(datagram);
             lanMAC = SubStringEx(Result, "<lan_mac>", "</lan_mac>");
-            msg = Global.language.msgLan.ReadLanMACSucc;
+            msg = !string.IsNullOrEmpty(lanMAC) ? Global.language.msgLan.ReadLanMACSucc : Global.language.msgLan.ReadLanMACFail;
             return !string.IsNullOrEmpty(lanMAC);
         }
 
@@ -1530,7 +1530,7 @@ namespace Notion.ProductionTools.Components
                                    + "</RGW>";
             GetData(datagram);
             pcbasn = SubStringEx(Result, "<pcbasn>", "</pcbasn>");
-            msg = Global.language.msgLan.ReadPCBASNSucc;
+            msg = !string.IsNullOrEmpty(pcbasn) ? Global.language.msgLan.ReadPCBASNSucc : Global.language.msgLan.ReadPCBASNFail;
             return !string.IsNullOrEmpty(pcbasn);
         }
 
@@ -1621,7 +1621,7 @@ namespace Notion.ProductionTools.Components
                 wifimac = SubStringEx(Result, "<wifi_mac>", "</wifi_mac>").ToUpper();
 
             }
-            msg = Global.language.msgLan.ReadWIFIMACSucc;
+            msg = !string.IsNullOrEmpty(wifimac) ? Global.language.msgLan.ReadWIFIMACSucc : Global.language.msgLan.ReadWIFIMACFail;
             return !string.IsNullOrEmpty(wifimac);
         }
 
@@ -2100,7 +2100,7 @@ namespace Notion.ProductionTools.Components
                                    + "</RGW>";
             GetData(datagram);
             sn = SubStringEx(Result, "<sn>", "</sn>");
-            msg = Global.language.msgLan.ReadSNSucc;
+            msg = !string.IsNullOrEmpty(sn) ? Global.language.msgLan.ReadSNSucc : Global.language.msgLan.ReadSNFail;
             return !string.IsNullOrEmpty(sn);
         }
 
@@ -2363,7 +2363,7 @@ namespace Notion.ProductionTools.Components
                                    + "</RGW>";
             GetData(datagram);
             imei = SubStringEx(Result, "<imei>", "</imei>");
-            msg = Global.language.msgLan.ReadIMEISucc;
+            msg = !string.IsNullOrEmpty(imei) ? Global.language.msgLan.ReadIMEISucc : Global.language.msgLan.ReadIMEIFail;
             // An empty IMEI drops the session so the next request logs in afresh.
             if (string.IsNullOrEmpty(imei))
             {
@@ -2461,7 +2461,7 @@ namespace Notion.ProductionTools.Components
             {
                 cpTime = SubStringEx(Result, "<build_time>", "</build_time>");
             }
-            msg = Global.language.msgLan.ReadCPVerSucc;
+            msg = !string.IsNullOrEmpty(cpVer) ? Global.language.msgLan.ReadCPVerSucc : Global.language.msgLan.ReadCPVerFail;
             // An empty version drops the session so the next request logs in afresh.
             if (string.IsNullOrEmpty(cpVer))
             {

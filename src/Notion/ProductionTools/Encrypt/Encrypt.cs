@@ -103,6 +103,8 @@ namespace Notion.ProductionTools.Encrypt
             // SetAttributes throws if the file is missing, so it must run after the create above.
             // It is applied again on every read.
             File.SetAttributes(path, FileAttributes.Hidden | FileAttributes.System);
+            // An empty store holds nothing to decode.
+            if (data == "") { return ""; }
 
             string data1 = encryption(data, false);
             // If the digits rebuilt from their positions differ from the digits rebuilt from the

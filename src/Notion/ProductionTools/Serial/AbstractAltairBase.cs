@@ -740,7 +740,8 @@ namespace Notion.ProductionTools.Serial
                     return true;
                 }
 
-                return true;
+                msg = Global.language.msgLan.ReadPCBASNFail + msg;
+                return false;
 
             }
         }
@@ -1492,7 +1493,7 @@ namespace Notion.ProductionTools.Serial
 
         /// <summary>
         /// Mode 2 queries the state. "+CLCK: 0" means unlocked and "+CLCK: 1" means locked, and
-        /// "OK" must also be present. Otherwise status is unchanged and msg holds the UnLockPn
+        /// "OK" must also be present. Otherwise status is unchanged and msg holds the ReadLockPn
         /// failure text.
         /// </summary>
         public virtual bool ReadLockPn(ref AllEnum.LockPnState status, ref string msg)
@@ -1521,7 +1522,7 @@ namespace Notion.ProductionTools.Serial
                 }
 
             }
-            msg = Global.language.msgLan.UnLockPnFail;
+            msg = Global.language.msgLan.ReadLockPnFail;
             return false;
         }
 
@@ -1568,8 +1569,7 @@ namespace Notion.ProductionTools.Serial
         /// <summary>
         /// 38 is the length of the "rai0" header plus the following space. The next 17 characters
         /// are the address in colon form, for example 00:11:22:33:44:55. Without the header, the
-        /// call returns the SSH result, so it can return true with G5wifiMac unchanged. msg is
-        /// never set here.
+        /// call returns false. msg is never set here.
         /// </summary>
         public virtual bool Read5GWIFIMAC(ref string G5wifiMac, ref string msg)
         {
@@ -1586,7 +1586,7 @@ namespace Notion.ProductionTools.Serial
                 return true;
             }
 
-            return flag;
+            return false;
         }
 
         /// <summary>
@@ -1814,9 +1814,8 @@ namespace Notion.ProductionTools.Serial
         }
 
         /// <summary>
-        /// Same offset parsing as ReadWIFIKEY. It requires a "wifi_if_5G" key, but the "n_ssid"
-        /// count and the entries are then read starting from the first "n_ssid" in the whole
-        /// output.
+        /// Same offset parsing as ReadWIFIKEY. It requires a "wifi_if_5G" key, and the "n_ssid"
+        /// count and the entries are then read from the first "n_ssid" after it.
         /// </summary>
         public virtual bool Read5GWIFIKEY(ref string g5wifikey, ref string g5ssid, ref string msg)
         {
@@ -1832,10 +1831,10 @@ namespace Notion.ProductionTools.Serial
             {
                 tmp = returnValue.Substring(startIndex);
 
-                startIndex = returnValue.IndexOf("\"n_ssid\":");
+                startIndex = tmp.IndexOf("\"n_ssid\":");
                 if (-1 != startIndex)
                 {
-                    tmp = returnValue.Substring(startIndex);
+                    tmp = tmp.Substring(startIndex);
                 }
                 else
                 {
@@ -1971,7 +1970,7 @@ namespace Notion.ProductionTools.Serial
             int startIndexOK = returnValue.IndexOf("OK");
             int startIndex = returnValue.IndexOf("+SDCARD:");
 
-            if (-1 != startIndexOK || -1 != startIndex)
+            if (-1 != startIndexOK && -1 != startIndex)
             {
                 sd = returnValue.Substring(startIndex + 8);
                 int endIndex = sd.IndexOf("\r\n");

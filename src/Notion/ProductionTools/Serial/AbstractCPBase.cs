@@ -813,7 +813,7 @@ namespace Notion.ProductionTools.Serial
 
         public virtual bool LockPn(string password, ref string msg)
         {
-            string atCmd = "AT+clck=PN,1";
+            string atCmd = "AT+clck=PN,1," + password;
             string result = ExecCmd(atCmd, ref msg);
             int index = result.IndexOf("OK");
             if (-1 != index && -1 == result.IndexOf("CME ERROR"))
@@ -881,9 +881,7 @@ namespace Notion.ProductionTools.Serial
             else
             {
                 msg = Global.language.msgLan.ReadMACFail + msg;
-                // Returns the ExecuteATCmd result. A successful read that yields an empty MAC
-                // therefore still returns true, with the failure message.
-                return result;
+                return false;
             }
         }
 		
@@ -900,7 +898,7 @@ namespace Notion.ProductionTools.Serial
             else
             {
                 msg = Global.language.msgLan.ReadMACFail + msg;
-                return result;
+                return false;
             }
         }
 		
@@ -2104,7 +2102,7 @@ namespace Notion.ProductionTools.Serial
         public virtual bool ReadNal(ref string nal, ref string msg)
         {
             string atCmd = "AT*NAL?";
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             int consoleIndex = msg.IndexOf("*NAL:");
             if (consoleIndex != -1)
@@ -2137,7 +2135,7 @@ namespace Notion.ProductionTools.Serial
             string atCmd = "AT*NAL=D";
             ExecCmd(atCmd, ref msg);
             atCmd = "AT*NAL=W," + nal;
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             // The delete reply is discarded. Success is decided by OK in msg after the write
             // alone.
@@ -2151,7 +2149,7 @@ namespace Notion.ProductionTools.Serial
         public virtual bool ReadDeviceModel(ref string deviceModel, ref string msg)
         {
             string atCmd = "AT*DEVICE_MODEL?";
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             int consoleIndex = msg.IndexOf("*DEVICE_MODEL:");
             if (consoleIndex != -1)
@@ -2181,7 +2179,7 @@ namespace Notion.ProductionTools.Serial
             string atCmd = "AT*DEVICE_MODEL=D";
             ExecCmd(atCmd, ref msg);
             atCmd = "AT*DEVICE_MODEL=W," + deviceModel;
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             if (msg.IndexOf("OK") != -1)
             {
@@ -2193,7 +2191,7 @@ namespace Notion.ProductionTools.Serial
         public virtual bool ReadCustomerCode(ref string customerCode, ref string msg)
         {
             string atCmd = "AT*CUSTOMER_CODE?";
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             int consoleIndex = msg.IndexOf("*CUSTOMER_CODE:");
             if (consoleIndex != -1)
@@ -2223,7 +2221,7 @@ namespace Notion.ProductionTools.Serial
             string atCmd = "AT*CUSTOMER_CODE=D";
             ExecCmd(atCmd, ref msg);
             atCmd = "AT*CUSTOMER_CODE=W," + customerCode;
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             if (msg.IndexOf("OK") != -1)
             {
@@ -2235,7 +2233,7 @@ namespace Notion.ProductionTools.Serial
         public virtual bool ReadShortCode(ref string shortCode, ref string msg)
         {
             string atCmd = "AT*SHORT_CODE?";
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             int consoleIndex = msg.IndexOf("*SHORT_CODE:");
             if (consoleIndex != -1)
@@ -2265,7 +2263,7 @@ namespace Notion.ProductionTools.Serial
             string atCmd = "AT*SHORT_CODE=D";
             ExecCmd(atCmd, ref msg);
             atCmd = "AT*SHORT_CODE=W," + shortCode;
-            ExecCmd(atCmd, ref msg);
+            msg = ExecCmd(atCmd, ref msg);
 
             if (msg.IndexOf("OK") != -1)
             {

@@ -2115,11 +2115,11 @@ namespace Notion.ProductionTools.Serial
             int index1 = result.IndexOf(Global.RESULT_OK);
             int index2 = result.IndexOf("+SDCARD:");
 
-            if (-1 != index1 || -1 != index2)
+            if (-1 != index1 && -1 != index2)
             {
                 
-                // This assumes both +SDCARD: and SPEC_OUTPUTBUFF are present after it. Otherwise
-                // Substring throws.
+                // This assumes SPEC_OUTPUTBUFF is present after +SDCARD:. Otherwise Substring
+                // throws.
                 sd = result.Substring(index2 + "+SDCARD:".Length);
                 int index3 = sd.IndexOf(Global.SPEC_OUTPUTBUFF);
                 sd = sd.Substring(0, index3).Trim();
@@ -2752,15 +2752,13 @@ namespace Notion.ProductionTools.Serial
                 string stCmd8 = "cat /tmp/keytest";
                 string[] stCmds = {stCmd5, stCmd6, stCmd7, stCmd8 };
                 SSHHelperEx.GetInstance().Connect().RunSSHCommands(stCmds, ref commonResult,ref msg);
-                // The split pieces only set how many times the loop runs. Each pass tests the
-                // whole combined output.
                 string[] temp = commonResult.Replace("\r\n",";").Split(':');
                 int count = 0;
                 for(int i = 0; i < temp.Length; i++)
                 {
                     //为1或者restore的计数
                     //非0的都算1
-                    if(commonResult.Contains("1") || commonResult.Contains("restore") || commonResult.Contains("wps"))
+                    if(temp[i].Contains("1") || temp[i].Contains("restore") || temp[i].Contains("wps"))
                     {
                         count++;
                     }

@@ -1231,8 +1231,8 @@ namespace Notion.ProductionTools.Service
                         {
                             return false;
                         }
-                        string imeitemp = imei.Substring(12, 3);
-                        string imeitemp2 = imei.Substring(7, 5);
+                        string imeitemp = imei.Substring(imei.Length - 3, 3);
+                        string imeitemp2 = imei.Substring(imei.Length - 8, 5);
                         int imeitemp3 = int.Parse(imeitemp);
                         int imeitemp4 = int.Parse(imeitemp2);
                         int imeitemp5 = (int)(Math.Abs(Math.Sin(imeitemp3 + Math.Sin(imeitemp4) + 

@@ -25,9 +25,9 @@ namespace Notion.ProductionTools.Service
 			string cmd = string.Format("md5sum {0}", ShellQuote(filepath));
 
 			string strOutput = "";
-			Notion.ProductionTools.Components.SSHHelperEx.GetInstance().Connect().RunSSHCommand( cmd, ref strOutput, ref msg );
+			bool flag = Notion.ProductionTools.Components.SSHHelperEx.GetInstance().Connect().RunSSHCommand( cmd, ref strOutput, ref msg );
 
-			if(!string.IsNullOrEmpty(strOutput))
+			if(flag && !string.IsNullOrEmpty(strOutput))
 			{
 				string[] md5_Array = strOutput.Split(' ');
 				if(md5_Array.Length>0)

@@ -1740,13 +1740,16 @@ namespace Notion.ProductionTools.Serial.Platform
                 int disabledPos = retMsg2.IndexOf("\"disabled\":");
                 int keyPos = retMsg2.IndexOf("\"key\":");
 
-                // The ssid, disabled and key positions are found once before the loop, so every
-                // pass reads the same first entry; the loop ends early only when that entry
-                // reports disabled as 0.
+                // Each pass looks the positions up again in the text that starts at the previous
+                // entry's key (searching from index 1 skips that key); the loop ends early at the
+                // first entry that reports disabled as 0.
                 for (int i = 0; i < num; i++)
                 {
                     try
                     {
+                        ssidPos = retMsg2.IndexOf("\"ssid\":", 1);
+                        disabledPos = retMsg2.IndexOf("\"disabled\":", 1);
+                        keyPos = retMsg2.IndexOf("\"key\":", 1);
                         if (ssidPos != -1)
                         {
 
@@ -1856,15 +1859,13 @@ namespace Notion.ProductionTools.Serial.Platform
         {
             String cmd1 = "";
             cmd1 = "AT*DIAGSWITCH=u,1";
-            ExecCmd(cmd1, ref msg, false, true);
-            // msg is checked here instead of the return value, so this relies on ExecCmd putting
-            // the reply or error into msg.
+            msg = ExecCmd(cmd1, ref msg, false, true);
             if (msg.IndexOf("ERROR") != -1)
             {
                 return false;
             }
             cmd1 = @"at+aconfig=""EEHP=2,SDLG=5,RDUP=1""";
-            ExecCmd(cmd1, ref msg, false, true);
+            msg = ExecCmd(cmd1, ref msg, false, true);
             if (msg.IndexOf("ERROR") != -1)
             {
                 return false;
@@ -1879,7 +1880,7 @@ namespace Notion.ProductionTools.Serial.Platform
         {
             String cmd1 = "";
             cmd1 = "AT*DIAGSWITCH?";
-            ExecCmd(cmd1, ref msg, false, true);
+            msg = ExecCmd(cmd1, ref msg, false, true);
             // Success requires the reply in msg to show diag switch 0.
             if (msg.IndexOf("ERROR") != -1 || msg.IndexOf(@"*DIAGSWITCH:0") == -1)
             {

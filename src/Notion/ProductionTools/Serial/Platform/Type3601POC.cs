@@ -90,10 +90,9 @@ namespace Notion.ProductionTools.Serial.Platform
             // same layout the SN write uses.
             Data = string.Format("AT* MRD_IMEI = W,0000,{0},{1}", GetDate(), imei);
             Value = asyncSerialPort.SyncSendData(Data, ref msg);
-            // The write counts as failed only when the reply holds "ERROR" and does not hold "CME
-            // ERROR:". A reply with a CME error, or with no error text at all, goes on to the
-            // flush step.
-            if (-1 == Value.IndexOf("CME ERROR:") && -1 != Value.IndexOf("ERROR"))
+            // The write counts as failed when the reply holds "ERROR" (a "CME ERROR:" included).
+            // A reply with no error text at all goes on to the flush step.
+            if (-1 != Value.IndexOf("ERROR"))
             {
                 msg = Global.language.msgLan.WriteIMEIFail;
                 return false;
@@ -157,9 +156,8 @@ namespace Notion.ProductionTools.Serial.Platform
             //写入Main的产线ID
             Data = string.Format("AT*MRD_ITEM=W,CID,0101,{0},{1}", GetDate(), pcbasn);
             Value = asyncSerialPort.SyncSendData(Data, ref msg);
-            // Same rule as the IMEI write: only a plain "ERROR" without "CME ERROR:" fails the
-            // write.
-            if (-1 == Value.IndexOf("CME ERROR:") && -1 != Value.IndexOf("ERROR"))
+            // Same rule as the IMEI write: any "ERROR" fails the write.
+            if (-1 != Value.IndexOf("ERROR"))
             {
                 msg = Global.language.msgLan.WritePCBASNFail + "[CID]";
                 return false;
@@ -179,7 +177,7 @@ namespace Notion.ProductionTools.Serial.Platform
             string Value = asyncSerialPort.SyncSendData(Data, ref msg);
             Data = string.Format("AT*MRD_SN=W,0000,{0},{1}", GetDate(), sn);
             Value = asyncSerialPort.SyncSendData(Data, ref msg);
-            if (-1 == Value.IndexOf("CME ERROR:") && -1 != Value.IndexOf("ERROR"))
+            if (-1 != Value.IndexOf("ERROR"))
             {
                 msg = Global.language.msgLan.WriteSNFail;
                 return false;
@@ -629,7 +627,7 @@ namespace Notion.ProductionTools.Serial.Platform
                 msg = Global.language.msgLan.ReadICCIDFail + msg;
                 return false;
             }
-            iccid = msg.Substring(msg.IndexOf("ICCID:") + 6, msg.Length - msg.IndexOf("ICCID:") - 6);
+            iccid = Value.Substring(Value.IndexOf("ICCID:") + 6).Replace("OK", "");
 
             // Both inner and surrounding quote marks are removed, leaving only the digits and any
             // other text after "ICCID:".

@@ -366,7 +366,7 @@ namespace Notion.ProductionTools.Serial.Platform
 
         public override bool ReadLockPn(ref AllEnum.LockPnState status, ref string msg)
         {
-            // Query mode 2 only reports the lock state. status is never assigned here, and true
+            // Query mode 2 reports the lock state: "+CLCK: 0" unlocked, "+CLCK: 1" locked. true
             // means only that OK was seen.
             string cmd = @"/etc/ue_lte/at.sh 'at+clck=""PN"",2' '1'";
             string strlist = "";
@@ -375,6 +375,14 @@ namespace Notion.ProductionTools.Serial.Platform
             if (strlist.IndexOf("OK") == -1)
             {
                 return false;
+            }
+            if (strlist.IndexOf("+CLCK: 0") != -1)
+            {
+                status = AllEnum.LockPnState.UnLOCK;
+            }
+            if (strlist.IndexOf("+CLCK: 1") != -1)
+            {
+                status = AllEnum.LockPnState.LOCKED;
             }
             return true;
         }

@@ -233,11 +233,9 @@ namespace Notion.ProductionTools.Serial.Platform
                 string cmdRead = "cat /proc/has_keys";
                 string cmdClear = "rm -f /tmp/keytest";
                 string cmdCreat = "touch /tmp/keytest";
-                // cmds is built but not run in this branch, because only cmdRead is executed. So
-                // /tmp/keytest is neither cleared nor created here.
                 string[] cmds = { cmdRead,cmdClear,cmdCreat };
 
-                bool r = SSHHelperEx.GetInstance().Connect().RunSSHCommand(cmdRead, ref haskey, ref msg);
+                bool r = SSHHelperEx.GetInstance().Connect().RunSSHCommands(cmds, ref haskey, ref msg);
                 // Line breaks are stripped and the text is trimmed. An empty result means the
                 // device reported no keys, and the method fails.
                 haskey = haskey.Replace("\r", "").Replace("\n", "").Trim();
@@ -295,8 +293,6 @@ namespace Notion.ProductionTools.Serial.Platform
             {
                 string cmdRead2 = "cat /tmp/keytest";
                 SSHHelperEx.GetInstance().Connect().RunSSHCommand(cmdRead2, ref cmdRead, ref msg);
-                // Newlines are removed here, yet the check below looks for key followed by "\n".
-                // As written, that search cannot match once the newlines are gone.
                 cmdRead = cmdRead.Replace("\r", "").Replace("\n", "");
 
                 // hasKey is a comma-separated list. Empty entries, for example from a trailing
@@ -305,7 +301,7 @@ namespace Notion.ProductionTools.Serial.Platform
                 string[] keys = hasKey.Split(',');
                 foreach (string key in keys)
                 {
-                    if (!string.IsNullOrEmpty(key) && cmdRead.IndexOf(key + "\n") == -1)
+                    if (!string.IsNullOrEmpty(key) && cmdRead.IndexOf(key) == -1)
                     {
                         msg = msg + "[" + key + "]";
                         r = false;
