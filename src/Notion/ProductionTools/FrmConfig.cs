@@ -30,18 +30,19 @@ namespace Notion.ProductionTools
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(580, 500);
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
-            joint.Location = new Point(8, 8);
-            ssh.Location = new Point(8, 328);
-            webUI.Location = new Point(280, 328);
             lblserialPort.AutoSize = true;
-            lblserialPort.Location = new Point(284, 424);
-            cboSerialPort.Location = new Point(380, 420);
+            lblserialPort.Anchor = AnchorStyles.Left;
             cboSerialPort.Width = 180;
             cboSerialPort.Items.AddRange(SerialPort.GetPortNames());
             cboSerialPort.Text = Global.serialsConfig.portName;
-            Controls.AddRange(new Control[] { joint, ssh, webUI, lblserialPort, cboSerialPort });
+            FlowLayoutPanel serialRow = new FlowLayoutPanel { AutoSize = true };
+            serialRow.Controls.AddRange(new Control[] { lblserialPort, cboSerialPort });
+            FlowLayoutPanel flow = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
+            flow.Controls.AddRange(new Control[] { joint, ssh, webUI, serialRow });
+            Controls.Add(flow);
 
             // 选择变化的事件不判空，必须在任何选择之前订阅
             joint.plateformChanged += type =>
