@@ -7,7 +7,8 @@
 #     module), port $DEVICE_SSH_PORT (2222), password login for user $DEVICE_SSH_USER/$DEVICE_SSH_PASSWORD
 #     (device/device123) and "test"/$DEVICE_TEST_PASSWORD (test123, KingKey's account), each command handed to
 #     device.py by ForceCommand;
-#   - the production server stand-in (stubs/prodserver/prodserver.py) on 127.0.0.4:8080.
+#   - the production server stand-in (stubs/prodserver/prodserver.py) on $PRODSERVER_HOST:$PRODSERVER_PORT (127.0.0.4:8080);
+#     the operation records posted to it are appended to $RUN/optlog.jsonl.
 # All share the device state $DEVICE_STATE (default /tmp/device_state.json; initial values stubs/device/state.json).
 # Usage: stubs/start-stand-ins.sh [start|stop|restart|status|reset]   (start is idempotent; reset = initial device state)
 # Needs root (useradd, sshd), socat, openssh-server, python3, gcc.
@@ -112,7 +113,8 @@ EOF
 
     # production server
     if [ -f "$STUBS/prodserver/prodserver.py" ]; then
-        start_bg prodserver "$RUN/prodserver.log" "$PYTHON" "$STUBS/prodserver/prodserver.py" --host "$PROD_HOST" --port "$PROD_PORT"
+        start_bg prodserver "$RUN/prodserver.log" "$PYTHON" "$STUBS/prodserver/prodserver.py" --host "$PROD_HOST" --port "$PROD_PORT" \
+            --optlog "$RUN/optlog.jsonl"
         wait_for "prodserver" listening "$PROD_HOST" "$PROD_PORT" || return 1
     fi
     status

@@ -210,7 +210,11 @@ def p_hexdump(dev, argv, stdin):
 def p_md5sum(dev, argv, stdin):
     out = ""
     for path in argv[1:]:
-        out += "%s  %s\n" % (hashlib.md5(core.read_file(dev, path).encode("utf-8")).hexdigest(), path)
+        try:
+            text = core.read_file(dev, path)
+        except Fail:
+            raise Fail("md5sum: can't open '%s': No such file or directory" % path)
+        out += "%s  %s\n" % (hashlib.md5(text.encode("utf-8")).hexdigest(), path)
     return out
 
 

@@ -20,6 +20,8 @@ namespace ProductionTools.Tests
         public static string ModuleIP { get { return Env("DEVICE_MODULE_IP", "127.0.0.3"); } }
         public static string SshPort { get { return Env("DEVICE_SSH_PORT", "2222"); } }
         public static string ProdServer { get { return "http://" + Env("PRODSERVER_HOST", "127.0.0.4") + ":" + Env("PRODSERVER_PORT", "8080"); } }
+        /// <summary>The file the production server stand-in appends the posted operation records to, one JSON line each.</summary>
+        public static string OptLog { get { return Path.Combine(Env("DEVICE_RUN", "/tmp/device_standin"), "optlog.jsonl"); } }
         private static bool started;
         private static readonly string shippedConfig = SystemConfig.ConfigFile;
 

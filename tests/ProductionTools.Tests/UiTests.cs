@@ -105,6 +105,21 @@ namespace ProductionTools.Tests
             }
         }
 
+        [Theory]
+        [InlineData(LanguageType.Chinese)]
+        [InlineData(LanguageType.English)]
+        public void EveryMessageTextIsLoaded(LanguageType type)
+        {
+            Language.bRedy = false;
+            Language lan = Language.GetSingleInstance(type);
+            lan.LoadMsg();
+            var empty = typeof(MsgLan).GetFields().Concat<System.Reflection.MemberInfo>(typeof(MsgLan).GetProperties())
+                .Where(m => string.IsNullOrEmpty((m as System.Reflection.FieldInfo)?.GetValue(lan.msgLan) as string
+                    ?? (m as System.Reflection.PropertyInfo)?.GetValue(lan.msgLan) as string))
+                .Select(m => m.Name);
+            Assert.Empty(empty);
+        }
+
         [Fact]
         public void RowRunsItsJobAndShowsTheJobsFailure()
         {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Notion.ProductionTools.AllEnum;
+using Notion.ProductionTools.Function;
 using Notion.ProductionTools.Languages;
 using Notion.ProductionTools.Serial.Base;
 using Notion.ProductionTools.Service;
@@ -299,6 +300,30 @@ namespace Notion.ProductionTools
             AddRow("ScanGetPCBASN", btText, (string p, ref string m) => ScanGet(plat.ScanGetPCBASN, p, ref m));
             AddRow("ScanGetESIM", btText, (string p, ref string m) => ScanGet(plat.ScanGetESIM, p, ref m));
             W("ReportOperationRecords", plat.ReportOperationRecords);
+
+            // 升级：行的参数为设备上的升级文件路径
+            UpgradeLan u = Global.language.upgradeLan;
+            UpgradeService upgrade = new UpgradeService();
+            Group(u.UpgradeVer.TrimEnd(':', '：'));
+            AddRow(u.MD5Check + " (file)", u.btnStart, (string p, ref string m) => { string md5 = ""; bool r = upgrade.GetFileMd5(p, ref md5, ref m); m += " [" + md5 + "]"; return r; });
+            Upgrade(u.updateStart, u.updateSucc, u.updateFail, upgrade.SysUpgrade);
+            Upgrade(u.FactoryStart, u.FactorySucc, u.FactoryFail, upgrade.FactoryUpgrade);
+            Upgrade(u.ApCpStart, u.ApCpSucc, u.ApCpFail, upgrade.UpdateUpgrade);
+
+            DialUp dial = new DialUp();
+            Group("DialUp");
+            R("DialUp GetStatus", dial.GetStatus);
+            AddRow("DialUp Dial (apn,user,password)", btText, (string p, ref string m) => dial.Dial(Arg(p, 0), Arg(p, 1), Arg(p, 2), ref m));
+        }
+
+        void Upgrade(string title, string succ, string fail, Write1 job)
+        {
+            AddRow(title.TrimEnd('.') + " (file)", Global.language.upgradeLan.btnStart, (string p, ref string m) =>
+            {
+                bool r = job(p, ref m);
+                m = (r ? succ : fail) + " " + m;
+                return r;
+            });
         }
 
         delegate bool ScanJob(ref string value, ref Dictionary<string, string> dic, ref string msg);

@@ -32,13 +32,13 @@ namespace Notion.ProductionTools
             menuFile.DropDownItems.Add(menuConfig);
             menuConfig.Click += (s, e) => ShowConfig();
             rows.Location = new Point(8, 32);
-            rows.Size = new Size(416, 580);
+            rows.Size = new Size(480, 580);
             rows.AutoScroll = true;
             rows.FlowDirection = FlowDirection.TopDown;
             rows.WrapContents = false;
-            internetAccess.Location = new Point(428, 32);
-            lstMsg.Location = new Point(428, 144);
-            lstMsg.Size = new Size(464, 468);
+            internetAccess.Location = new Point(496, 32);
+            lstMsg.Location = new Point(496, 214);
+            lstMsg.Size = new Size(396, 398);
             lstMsg.HorizontalScrollbar = true;
             Controls.AddRange(new Control[] { rows, internetAccess, lstMsg, menu });
             MainMenuStrip = menu;
