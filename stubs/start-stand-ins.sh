@@ -7,6 +7,8 @@
 #     module), port $DEVICE_SSH_PORT (2222), password login for user $DEVICE_SSH_USER/$DEVICE_SSH_PASSWORD
 #     (device/device123) and "test"/$DEVICE_TEST_PASSWORD (test123, KingKey's account), each command handed to
 #     device.py by ForceCommand;
+#   - the device's web API (stubs/device/web.py) on $DEVICE_MAIN_IP port $DEVICE_WEB_PORT (80): the settings' sshGateway
+#     is the web host too;
 #   - the production server stand-in (stubs/prodserver/prodserver.py) on $PRODSERVER_HOST:$PRODSERVER_PORT (127.0.0.4:8080);
 #     the operation records posted to it are appended to $RUN/optlog.jsonl.
 # All share the device state $DEVICE_STATE (default /tmp/device_state.json; initial values stubs/device/state.json).
@@ -20,6 +22,7 @@ PORT=${DEVICE_PORT:-/dev/ttyUSB_DEVICE}
 MAIN_IP=${DEVICE_MAIN_IP:-127.0.0.2}
 MODULE_IP=${DEVICE_MODULE_IP:-127.0.0.3}
 SSH_PORT=${DEVICE_SSH_PORT:-2222}
+WEB_PORT=${DEVICE_WEB_PORT:-80}
 SSH_USER=${DEVICE_SSH_USER:-device}
 SSH_PASSWORD=${DEVICE_SSH_PASSWORD:-device123}
 TEST_PASSWORD=${DEVICE_TEST_PASSWORD:-test123}
@@ -111,6 +114,10 @@ EOF
         remember sshd "$(cat "$RUN/sshd.pid")"
     fi
 
+    # web API of the main system
+    start_bg web "$RUN/web.log" "$PYTHON" "$STUBS/device/web.py" --host "$MAIN_IP" --port "$WEB_PORT"
+    wait_for "web API" listening "$MAIN_IP" "$WEB_PORT" || return 1
+
     # production server
     if [ -f "$STUBS/prodserver/prodserver.py" ]; then
         start_bg prodserver "$RUN/prodserver.log" "$PYTHON" "$STUBS/prodserver/prodserver.py" --host "$PROD_HOST" --port "$PROD_PORT" \
@@ -135,6 +142,7 @@ status() {
     echo "device state: $DEVICE_STATE"
     echo "serial port:  $PORT (LD_PRELOAD=$STUBS/bin/ioctl_shim.so)"
     echo "ssh:          $SSH_USER/$SSH_PASSWORD and test/$TEST_PASSWORD at $MAIN_IP:$SSH_PORT (main), $MODULE_IP:$SSH_PORT (module)"
+    echo "web API:      http://$MAIN_IP:$WEB_PORT (web UI account in the device state)"
     [ -f "$PIDS" ] && while read -r name pid; do
         printf '  %-11s %-8s %s\n' "$name" "$pid" "$(alive "$pid" && echo running || echo stopped)"
     done < "$PIDS"

@@ -77,7 +77,7 @@ def mrd_record(dev, m):
 @at(r"AT\+MIFIMAC(\?|=(.*))")
 def mifimac(dev, m):
     if m.group(1) == "?":
-        return ok("+MIFIMAC: " + colon_mac(dev.s["mac"])) if dev.s["mac"] else error()
+        return ok("+MIFIMAC: " + colon_mac(dev.s["mac"]))      # an unset MAC reads as an empty value
     args = args_of(m.group(2))
     if args[0].upper() == "D":
         dev.s["mac"] = ""
@@ -183,7 +183,7 @@ def usb_mode(dev, m):
     args = args_of(m.group(1))
     op = args[0].upper()
     if op == "R":
-        return ok("+MIFIUSBMODE:" + dev.s["usb_mode"]) if dev.s["usb_mode"] else error()
+        return ok("+MIFIUSBMODE:%s" % dev.s["usb_mode"]) if dev.s["usb_mode"] != "" else error()
     if op == "D":
         dev.s["usb_mode"] = ""
         return ok()

@@ -516,6 +516,7 @@ def p_sysupgrade(dev, argv, stdin):
     if not paths or paths[0] not in dev.s["files"]:
         raise Fail("Image not found: %s" % (paths[0] if paths else ""))
     core.reboot(dev)
+    dev.drop_link = True
     return "Saving config files...\nUpgrade completed\nRebooting system...\n"
 
 
@@ -526,8 +527,12 @@ def p_mtd(dev, argv, stdin):
         raise Fail("Usage: mtd [<options> ...] <command> [<arguments> ...] <device>")
     if args[1] not in dev.s["files"]:
         raise Fail("Could not open image file: %s" % args[1])
+    out = "Unlocking %s ...\n\nWriting from %s to %s ...\nmtd write completed\n" % (args[2], args[1], args[2])
+    if "-r" not in argv:
+        return out
     core.reboot(dev)
-    return "Unlocking %s ...\n\nWriting from %s to %s ...\nmtd write completed\nRebooting ...\n" % (args[2], args[1], args[2])
+    dev.drop_link = True
+    return out + "Rebooting ...\n"
 
 
 # ---------------------------------------------------------------- ubus
@@ -651,11 +656,17 @@ def u_rst_factory(dev, args):
 def u_wifi_detail(dev, args):
     s = dev.s
 
-    def iface(ssid, key):
-        # "disabled" is a number, and "key" is the last field of its block (Type1826 reads it to the line end)
-        return {"n_ssid": 1, "ssid0": {"ssid": ssid, "disabled": 0, "key": key}}
+    def iface(ssid, key, disabled=0, more=()):
+        # "disabled" is a number, and "key" is the last field of its block (Type1826 reads it to the line end);
+        # the 5G radio lists the guest SSIDs of the state after its main SSID
+        entries = [(ssid, disabled, key)] + [(g["ssid"], g.get("disabled", 0), g["key"]) for g in more]
+        block = {"n_ssid": len(entries)}
+        for i, (name, off, psk) in enumerate(entries):
+            block["ssid%d" % i] = {"ssid": name, "disabled": off, "key": psk}
+        return block
     return {"wireless": {"wireless_num": 2, "wifi0": {"wifi_if_24G": iface(s["ssid"], s["wifi_key"])},
-                         "wifi1": {"wifi_if_5G": iface(s["ssid_5g"], s["wifi_key_5g"])}}}
+                         "wifi1": {"wifi_if_5G": iface(s["ssid_5g"], s["wifi_key_5g"], s.get("ssid_5g_disabled", 0),
+                                                       s.get("guest_ssids_5g", []))}}}
 
 
 @ubus("wireless", "wifi_ate_enable")

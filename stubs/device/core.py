@@ -29,6 +29,7 @@ class Device:
     def __init__(self, state, host="serial"):
         self.s = state
         self.host = host              # serial, main (SSH 127.0.0.2), module (SSH 127.0.0.3), web
+        self.drop_link = False        # set by a command that restarts the device at once: SSH drops the connection
 
     @property
     def profile(self):
@@ -106,6 +107,11 @@ def _lookup(dev, table, test):
 # ---------------------------------------------------------------- AT commands
 
 def run_at(dev, line):
+    # at_log: the last AT command lines the device received (for tests); at_refuse: regexes of commands it refuses
+    dev.s.setdefault("at_log", []).append(line.strip())
+    del dev.s["at_log"][:-40]
+    if any(re.fullmatch(rx, line.strip(), re.I) for rx in dev.s.get("at_refuse", [])):
+        return error()
     fn, match = _lookup(dev, AT_HANDLERS, lambda rx: rx.fullmatch(line.strip()))
     if fn is None:
         return error()
@@ -334,7 +340,7 @@ def run_ubus(dev, obj, method, args_text):
 
 # ---------------------------------------------------------------- device-wide actions
 
-VOLATILE = ("processes", "ifaces_up", "modules", "cfun", "leds", "lcd", "key_pressed", "mib")
+VOLATILE = ("processes", "ifaces_up", "modules", "cfun", "leds", "lcd", "key_pressed", "mib", "web_sessions")
 
 
 def reboot(dev):

@@ -4,6 +4,7 @@
 #                              echo of the command line as received, then the reply, then OK or ERROR
 #   device.py ssh              sshd ForceCommand: run $SSH_ORIGINAL_COMMAND on the device; the server address in
 #                              $SSH_CONNECTION tells the module (127.0.0.3, $DEVICE_MODULE_IP) from the main system
+#                              (a command that restarts the device at once, sysupgrade or mtd -r, ends the connection)
 #   device.py at 'AT...'       one AT command, printed as the serial line would show it
 #   device.py sh 'cmd' [main|module]   one shell command line
 #   device.py reset            put the initial state (state.json) back
@@ -16,8 +17,10 @@ import importlib
 import json
 import os
 import select
+import signal
 import sys
 import termios
+import time
 import traceback
 import tty
 
@@ -87,14 +90,37 @@ def serve_serial(path):
             os.write(fd, out)
 
 
+def drop_link():
+    """The device went down for a restart: the output already sent arrives, then the SSH connection ends without an
+    exit status (the session's sshd, the nearest sshd ancestor running as this user, is stopped)."""
+    sys.stdout.flush()
+    sys.stderr.flush()
+    null = os.open(os.devnull, os.O_WRONLY)
+    os.dup2(null, 1)
+    os.dup2(null, 2)
+    time.sleep(0.5)
+    pid = os.getppid()
+    while pid > 1:
+        with open("/proc/%d/stat" % pid) as f:
+            stat = f.read()
+        if stat[stat.index("(") + 1:stat.rindex(")")].startswith("sshd") and os.stat("/proc/%d" % pid).st_uid == os.getuid():
+            os.kill(pid, signal.SIGTERM)
+            return
+        pid = int(stat[stat.rindex(")") + 2:].split()[1])
+
+
 def serve_ssh():
     conn = os.environ.get("SSH_CONNECTION", "").split()
     host = "module" if len(conn) >= 3 and conn[2] == os.environ.get("DEVICE_MODULE_IP", "127.0.0.3") else "main"
     cmd = os.environ.get("SSH_ORIGINAL_COMMAND")
     if cmd is not None:
-        out, err, code = run_sh(cmd, host)
+        with state.locked() as s:
+            dev = core.Device(s, host)
+            out, err, code = core.run_shell(dev, cmd)
         sys.stdout.write(out)
         sys.stderr.write(err)
+        if dev.drop_link:
+            drop_link()
         return code
     # an interactive login: a prompt, one command line at a time
     prompt = "root@%s:~# " % ("module" if host == "module" else "OpenWrt")

@@ -76,7 +76,7 @@ namespace ProductionTools.Tests
             Device("reset");
             if (deviceState.Length > 0) Device("set " + string.Join(" ", deviceState));
 
-            SystemConfig.ConfigFile = Path.Combine(Path.GetTempPath(), "ProductionTools.Tests.SystemConfig.xml");
+            SystemConfig.ConfigFile = Path.Combine(Path.GetTempPath(), "ProductionTools.Tests.SystemConfig." + Process.GetCurrentProcess().Id + ".xml");
             File.Copy(shippedConfig, SystemConfig.ConfigFile, true);
             SystemConfig.WriteConfigData("PlateForm", ((int)platform).ToString());
             SystemConfig.WriteConfigData("SerialsConfig.portName", Port);

@@ -17,9 +17,10 @@ namespace Notion.ProductionTools
         public Label lblserialPort = new Label();
         public ComboBox cboSerialPort = new ComboBox();
         /// <summary>
-        /// 最后一次确定的联机结果：1 服务器应答，0 失败，-1 不联机
+        /// 最后一次确定的联机结果：1 服务器应答，0 失败，-1 不联机；OkPressed 表示按过确定
         /// </summary>
         public int NetResult = -1;
+        public bool OkPressed;
         public event Action<Components.PlatformType> PlatformChanged;
         public event Action LanguageChanged;
         private bool okRaised;
@@ -68,6 +69,7 @@ namespace Notion.ProductionTools
             // 确定按钮自身的处理先执行：服务器失败时不会触发OKClick
             joint.Controls.Find("btnOk", true)[0].Click += (s, e) =>
             {
+                OkPressed = true;
                 if (!okRaised && Global.jointConfig.JointTestMode) NetResult = 0;
                 okRaised = false;
             };
@@ -83,7 +85,7 @@ namespace Notion.ProductionTools
 
         private void Joint_OKClick(object sender, EventArgs e)
         {
-            okRaised = true;
+            okRaised = OkPressed = true;
             NetResult = Global.jointConfig.JointTestMode ? 1 : -1;
             try
             {

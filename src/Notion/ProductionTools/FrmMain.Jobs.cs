@@ -171,13 +171,18 @@ namespace Notion.ProductionTools
             W(w.WriteWIFIMAC, plat.WriteWIFIMAC);
             W(w.Write5GWIFIMAC, plat.Write5GWIFIMAC);
             W("WriteLanMAC", plat.WriteLanMAC);
-            AddRow("WriteBand (band,lteband)", btText, (string p, ref string m) => plat.WriteBand(Arg(p, 0), Arg(p, 1), ref m));
+            // 频段本身以逗号分隔，两个参数之间用分号
+            AddRow("WriteBand (band;lteband)", btText, (string p, ref string m) =>
+            {
+                string[] bands = p.Split(';');
+                return plat.WriteBand(bands[0].Trim(), bands.Length > 1 ? bands[1].Trim() : "", ref m);
+            });
             AddRow("WriteVCARDID", btText, (string p, ref string m) => plat.WriteVCARDID(p, ref m));
             W("WriteNal", plat.WriteNal);
             W("WriteDeviceModel", plat.WriteDeviceModel);
             W("WriteCustomerCode", plat.WriteCustomerCode);
             W("WriteShortCode", plat.WriteShortCode);
-            R("WriteBrLanIP", plat.WriteBrLanIP);
+            AddRow("WriteBrLanIP", btText, (string p, ref string m) => { string ip = p; return plat.WriteBrLanIP(ref ip, ref m); });
 
             Group(f.ReadMode);
             A(f.Production, plat.SetProductMode);
@@ -333,7 +338,8 @@ namespace Notion.ProductionTools
             Dictionary<string, string> dic = new Dictionary<string, string>();
             string value = p;
             bool r = job(ref value, ref dic, ref m);
-            m += " [" + string.Join(", ", dic.Select(kv => kv.Key + "=" + kv.Value)) + "]";
+            // NetDBHelper 出错时把 dic 置为 null
+            if (dic != null) m += " [" + string.Join(", ", dic.Select(kv => kv.Key + "=" + kv.Value)) + "]";
             return r;
         }
 

@@ -96,7 +96,7 @@ namespace Notion.ProductionTools
             frm.LanguageChanged += () => { BindText(); LoadRows(); };
             frm.FormClosed += (s, e) =>
             {
-                if (frm.DialogResult == DialogResult.OK) netResult = frm.NetResult;
+                if (frm.OkPressed) netResult = frm.NetResult;
                 RefreshNetState();
             };
             return frm;
@@ -114,7 +114,16 @@ namespace Notion.ProductionTools
             item.Name = title;
             item.Job = (string param, ref string msg) =>
             {
-                bool succ = job(param, ref msg);
+                bool succ;
+                try
+                {
+                    succ = job(param, ref msg);
+                }
+                catch (Exception ex)
+                {
+                    succ = false;
+                    msg = ex.Message;
+                }
                 ShowMsg(item.Title + ": " + msg, succ ? MsgType.Info : MsgType.Error);
                 return succ;
             };

@@ -2596,7 +2596,7 @@ namespace Notion.ProductionTools.Serial
 
         public virtual bool Switch_card(SimCardType sIM, ref string msg)
         {
-            return false;
+            return true;
         }
 
         public virtual bool ReadVCARDID(ref string vid, ref string msg)

@@ -1899,7 +1899,9 @@ namespace Notion.ProductionTools.Serial
             SerialTool tool = new SerialTool(Global.serialsConfig.portName, Global.serialsConfig.baudRate, Global.serialsConfig.parity, Global.serialsConfig.dataBits);
             bool flag = tool.SyncSendData(atCmd, ref msg, "OK", "\r\n");
             tool.Close();
-            // Always returns true whatever the device answers. The reply is left in msg.
+            // Always returns true whatever the device answers. The reply goes to res for the caller
+            // to parse and is also left in msg.
+            res = msg;
             return true;
         }
         #endregion

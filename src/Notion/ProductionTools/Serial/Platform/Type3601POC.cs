@@ -994,7 +994,7 @@ namespace Notion.ProductionTools.Serial.Platform
 
         public bool Switch_card(SimCardType sIM, ref string msg)
         {
-            return false;
+            return true;
         }
 
         public bool ReadVCARDID(ref string vid, ref string msg)
