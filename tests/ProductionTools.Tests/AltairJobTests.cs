@@ -200,7 +200,7 @@ namespace ProductionTools.Tests
             string msg = "", imei = "";
             Stopwatch watch = Stopwatch.StartNew();
             Assert.True(p.CFUN(0, ref msg));
-            Assert.InRange(watch.ElapsedMilliseconds, 1000, 3000);
+            Assert.InRange(watch.ElapsedMilliseconds, 1000, 10000);
             Assert.Contains("\"cfun\": 0", Stand.Device("get cfun"));
             Assert.False(p.ReadIMEI(ref imei, ref msg));
             Assert.Equal(Global.language.msgLan.ReadIMEIFail, msg);

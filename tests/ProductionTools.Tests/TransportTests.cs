@@ -205,3 +205,30 @@ namespace ProductionTools.Tests
         }
     }
 }
+
+namespace ProductionTools.Tests
+{
+    /// <summary>
+    /// The two SSH sessions against the device stand-in's sshd (main system and module).
+    /// </summary>
+    [Collection("Global state")]
+    public class SshHelperTests
+    {
+        [Fact]
+        public void MainSystemAndModuleRunCommandsAndReportFailures()
+        {
+            Stand.Setup(PlatformType.Type1826, "imei=861234567890128");
+            string output = "", msg = "";
+            Assert.True(SSHHelperEx.GetInstance().Connect().RunSSHCommand("echo main", ref output, ref msg), msg);
+            Assert.Equal("main", output.Trim());
+            Assert.True(SSHModelHelper.GetInstance().Connect().RunSSHCommand("serial_atcmd 'AT*MRD_IMEI?'", ref output, ref msg), msg);
+            Assert.Contains("861234567890128", output);
+
+            output = "";
+            Assert.True(SSHHelperEx.GetInstance().Connect().RunSSHCommands(new[] { "echo a", "echo b" }, ref output, ref msg), msg);
+            Assert.Contains("a", output);
+            Assert.Contains("b", output);
+            Assert.False(SSHHelperEx.GetInstance().Connect().RunSSHCommand("no_such_command", ref output, ref msg));
+        }
+    }
+}
