@@ -24,18 +24,13 @@ namespace ProductionTools.Tests
             Global.Controlled = false;
         }
 
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
         static FrmConfig NetworkedSettings(FrmMain main, string batch)
         {
             FrmConfig frm = main.CreateConfig();
             frm.Show();
             Application.DoEvents();
-            Find<RadioButton>(frm, "radiobutton_yes").Checked = true;
-            Find<TextBox>(frm, "txtPC").Text = batch;
+            UiTests.Find<RadioButton>(frm, "radiobutton_yes").Checked = true;
+            UiTests.Find<TextBox>(frm, "txtPC").Text = batch;
             return frm;
         }
 
@@ -53,8 +48,8 @@ namespace ProductionTools.Tests
             using (FrmMain main = new FrmMain())
             using (FrmConfig frm = NetworkedSettings(main, "B20240601"))
             {
-                Assert.Equal(Stand.ProdServer, Find<ComboBox>(frm, "cbxJKDZ").Text);
-                Find<Button>(frm, "btnOk").PerformClick();
+                Assert.Equal(Stand.ProdServer, UiTests.Find<ComboBox>(frm, "cbxJKDZ").Text);
+                UiTests.Find<Button>(frm, "btnOk").PerformClick();
 
                 Assert.Equal(DialogResult.OK, frm.DialogResult);
                 Assert.Equal(1, frm.NetResult);
@@ -85,7 +80,7 @@ namespace ProductionTools.Tests
                     box.Close();
                 };
                 closer.Start();
-                Find<Button>(frm, "btnOk").PerformClick();
+                UiTests.Find<Button>(frm, "btnOk").PerformClick();
 
                 Assert.Equal(expected, shown);
                 Assert.True(frm.Visible);

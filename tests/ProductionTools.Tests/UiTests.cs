@@ -35,7 +35,7 @@ namespace ProductionTools.Tests
             Language.bRedy = false;
         }
 
-        static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
         }

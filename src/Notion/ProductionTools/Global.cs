@@ -356,20 +356,13 @@ namespace Notion.ProductionTools
         }
 
         /// <summary>
-        /// router_create_account 之后设备的 WebUI 密码由其 IMEI 生成：用会话 cgsid 读出 IMEI，
+        /// router_create_account 之后设备的 WebUI 密码由其 IMEI 生成：在会话 cgsid（CPEHttpHelper 当前的会话）上读出 IMEI，
         /// 算出新密码存入 appConfig.WebUIPassWord 和配置文件，下次登录使用。
         /// </summary>
         public static bool GetWebUIPassWordFromIMEI(string cgsid)
         {
-            Utils.HttpClient client = new Utils.HttpClient(CPEHttpHelper.GetInstance().URL());
-            client.HttpRequest.Method = Utils.HttpClient.POST;
-            client.HttpRequest.ContentType = "text/plain";
-            client.HttpRequest.Headers.Add("Cookie", cgsid);
-            client.WriteParam("<?xml version=\"1.0\" encoding=\"US-ASCII\"?><RGW><param><method>call</method><session>000</session>"
-                + "<obj_path>version</obj_path><obj_method>get_sn_imei_info</obj_method></param></RGW>");
-            string result = "";
-            string imei = client.ReadToEnd(ref result) ? SubStringEx(result, "<imei>", "</imei>") : "";
-            if (string.IsNullOrEmpty(imei) || imei.Length < 8)
+            string imei = "", msg = "";
+            if (!CPEHttpHelper.GetInstance().ReadIMEI(ref imei, ref msg) || imei.Length < 8)
             {
                 return false;
             }

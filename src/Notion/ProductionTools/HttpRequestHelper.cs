@@ -116,9 +116,9 @@ namespace Notion.ProductionTools
         {
             string url = protocol + gateway + "/login.cgi?Action=GetSalt&username=" + Uri.EscapeDataString(user ?? "");
             string text = GetResponseString(GetHttpResponse(CreateDeviceRequest(url, "GET"), null));
-            string salt = TagValue(text, "salt");
+            string salt = Global.SubStringEx(text, "<salt>", "</salt>");
             int iterations;
-            if (!int.TryParse(TagValue(text, "iterations"), out iterations) || iterations <= 0)
+            if (!int.TryParse(Global.SubStringEx(text, "<iterations>", "</iterations>"), out iterations) || iterations <= 0)
             {
                 iterations = 1000;
             }
@@ -220,18 +220,6 @@ namespace Notion.ProductionTools
                 cgsid = sb.ToString();
             }
             return ok;
-        }
-
-        private static string TagValue(string text, string tag)
-        {
-            int start = text.IndexOf("<" + tag + ">");
-            if (start == -1)
-            {
-                return "";
-            }
-            start += tag.Length + 2;
-            int end = text.IndexOf("</" + tag + ">", start);
-            return end == -1 ? "" : text.Substring(start, end - start).Trim();
         }
     }
 }
