@@ -4,7 +4,8 @@
 #   and through the module's /etc/ue_lte/at.sh '<AT>' ['1'], with the module's scripts (restore-defaults.sh,
 #   set_sigled.sh, set_usb_gadget.sh) that at%exe="..." runs;
 # - profile "altair" (state.json "profile"): the main system's `ubus call wireless wifi_get_detail` in the Altair layout
-#   ("disabled" quoted, a field after "key"), and uci with the module's version and wifi sections, `show` unquoted.
+#   ("disabled" quoted, a field after "key"), and uci with the module's version and wifi sections and the charging
+#   source, `show` unquoted; the key-test files as cmdset_mtk keeps them (TypeAltairMTK).
 # The AT commands both families share (AT*PROD, AT+CLCK, AT+CFUN, AT+FUNC, at%exe...) are cmdset_cp's.
 import re
 
@@ -132,12 +133,14 @@ def u_wifi_detail(dev, args):
                          "wifi1": {"wifi_if_5G": iface(s["ssid_5g"], s["wifi_key_5g"])}}}
 
 
-UCI_FIELDS = {"version.Config.Ver": "cp_version", "version.Config.BuildTime": "cp_build_time", "wifi.wifi.ssid": "ssid"}
+UCI_FIELDS = {"version.Config.Ver": "cp_version", "version.Config.BuildTime": "cp_build_time", "wifi.wifi.ssid": "ssid",
+              "pm_cust.status.chargingSource": "charging_source"}
 
 
 @sh("uci", profiles=("altair",))
 def p_uci(dev, argv, stdin):
-    """The module's uci: version.Config.* and wifi.wifi.ssid come from the state; `show` prints values unquoted."""
+    """The module's uci: version.Config.*, wifi.wifi.ssid and (-c /tmp/) pm_cust.status.chargingSource come from the
+    state; `show` prints values unquoted."""
     args = argv[1:]
     while args and args[0].startswith("-"):
         args = args[2:] if args[0] in ("-c", "-d", "-p") else args[1:]

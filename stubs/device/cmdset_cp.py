@@ -1,5 +1,5 @@
 # Device stand-in (a host these machines lack): the AT commands of the CP platforms (Type1802, Type1802S, Type1803,
-# Type1826, Type1903L, Type1903SC; AbstractCPBase and PlatService), answered from the device state in the layouts
+# Type1826, Type1903L, Type1903SC; AbstractCPBase and PlatService; the dial-up of Function/DialUp), answered from the device state in the layouts
 # their parsers read (shared/notes/serial_cp.md 2.6). Where two parsers read one command differently the reply
 # carries what each needs (AT*READVER holds the 1802, 1903L and 1903SC labels; AT+SDCARD? both spellings).
 import re
@@ -369,6 +369,38 @@ def mrd_imsi(dev, m):
         dev.s["imsi_lock"] = 0
         return ok()
     return ok("*MRD_IMSI: %d" % dev.s["imsi_lock"])
+
+
+# ---------------------------------------------------------------- network registration and dial-up (DialUp)
+
+@at(r"AT\+CEREG\?")
+def cereg(dev, m):
+    # <n>=2 layout: the registration status is the second field, followed by TAC, cell id and access technology
+    return ok('+CEREG: 2,%d,"1A2B","01A2B3C4",7' % dev.s["reg_status"])
+
+
+@at(r"AT\*CGDFLT=(.*)")
+def cgdflt(dev, m):
+    args = args_of(m.group(1))
+    if len(args) < 3 or args[0] != "1" or args[1].upper() not in ("IP", "IPV6", "IPV4V6"):
+        return error()
+    dev.s["pdp"].update(type=args[1].upper(), apn=args[2])
+    return ok()
+
+
+@at(r"AT\*CGDFAUTH=(.*)")
+def cgdfauth(dev, m):
+    args = args_of(m.group(1))
+    if len(args) != 4 or args[0] != "1" or args[1] not in ("0", "1", "2"):
+        return error()
+    dev.s["pdp"].update(auth=int(args[1]), user=args[2], password=args[3])
+    return ok()
+
+
+@at(r"AT\+CGDCONT\?")
+def cgdcont(dev, m):
+    p = dev.s["pdp"]
+    return ok('+CGDCONT: 1,"%s","%s","10.0.0.2",0,0' % (p["type"], p["apn"]))
 
 
 # ---------------------------------------------------------------- band, NVM files, calibration

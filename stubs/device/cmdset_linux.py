@@ -1,7 +1,7 @@
 # Device stand-in (a host these machines lack): the device's Linux side, for the shell commands the program runs over
 # SSH (main system 127.0.0.2, module 127.0.0.3) and through the modem's at%exe="...": files, uci, fw_printenv/fw_setenv,
 # iwpriv (Realtek efuse, MediaTek e2p words), ifconfig, lsmod/insmod, killall, reboot, serial_atcmd, sysupgrade/mtd,
-# md5sum, and the ubus objects the CP code and Serial/Base/Ubus.cs call. Everything reads and writes the device state.
+# md5sum, the user accounts (/etc/passwd, mkdir, adduser, sed -i "<n>d"), UDPserver, and the ubus objects the CP code and Serial/Base/Ubus.cs call. Everything reads and writes the device state.
 import hashlib
 import re
 
@@ -292,6 +292,60 @@ def p_insmod(dev, argv, stdin):
         mods.remove(name)
 
 
+# ---------------------------------------------------------------- user accounts
+
+def dir_exists(dev, path):
+    return path == "/" or path in dev.s["dirs"] or any(f.startswith(path + "/") for f in dev.s["files"])
+
+
+@sh("mkdir")
+def p_mkdir(dev, argv, stdin):
+    for path in (a.rstrip("/") for a in argv[1:] if not a.startswith("-")):
+        if dir_exists(dev, path):
+            raise Fail("mkdir: can't create directory '%s': File exists" % path)
+        if not dir_exists(dev, path.rsplit("/", 1)[0] or "/"):
+            raise Fail("mkdir: can't create directory '%s': No such file or directory" % path)
+        dev.s["dirs"].append(path)
+
+
+@sh("adduser")
+def p_adduser(dev, argv, stdin):
+    """adduser USER: a /etc/passwd line with the next free uid from 1000 and home /home/USER; the password is read
+    twice from the input (the two must match)."""
+    names = [a for a in argv[1:] if not a.startswith("-")]
+    if len(names) != 1:
+        raise Fail("BusyBox adduser: usage: adduser [OPTIONS] USER [GROUP]")
+    user = names[0]
+    lines = core.read_file(dev, "/etc/passwd").splitlines()
+    if any(l.split(":")[0] == user for l in lines):
+        raise Fail("adduser: user '%s' in use" % user)
+    answers = stdin.splitlines()
+    if len(answers) < 2 or not answers[0] or answers[0] != answers[1]:
+        raise Fail("passwd: password for %s is unchanged" % user)
+    uids = [int(l.split(":")[2]) for l in lines if l.count(":") == 6]
+    uid = max([u for u in uids if 1000 <= u < 65534] + [999]) + 1
+    lines.append("%s:x:%d:%d:Linux User,,,:/home/%s:/bin/ash" % (user, uid, uid, user))
+    core.write_file(dev, "/etc/passwd", "\n".join(lines) + "\n")
+    dev.s["dirs"] += [d for d in ("/home", "/home/" + user) if not dir_exists(dev, d)]
+    return "Changing password for %s\nNew password:\nRetype password:\npasswd: password for %s changed by root\n" % (user, user)
+
+
+@sh("sed")
+def p_sed(dev, argv, stdin):
+    """sed [-i] '<n>d' [FILE]: deletes line n (the only script the program sends)."""
+    args = [a for a in argv[1:] if a != "-i"]
+    m = re.fullmatch(r"(\d+)d", args[0]) if args else None
+    if not m:
+        raise Fail("sed: unsupported command %s" % (args[0] if args else ""))
+    text = core.read_file(dev, args[1]) if len(args) > 1 else stdin
+    lines = text.splitlines(True)
+    del lines[int(m.group(1)) - 1:int(m.group(1))]
+    if "-i" in argv[1:] and len(args) > 1:
+        core.write_file(dev, args[1], "".join(lines))
+        return ""
+    return "".join(lines)
+
+
 # ---------------------------------------------------------------- network interfaces and Wi-Fi drivers
 
 IFACE_MACS = {"ra0": "wifi_mac", "wlan0": "wifi_mac", "rai0": "wifi_mac_5g", "eth0.1": "lan_mac", "br-lan": "mac"}
@@ -327,6 +381,17 @@ def p_ifconfig(dev, argv, stdin):
         up.append(iface)
     elif argv[2] == "down" and iface in up:
         up.remove(iface)
+
+
+@sh("UDPserver")
+def p_udpserver(dev, argv, stdin):
+    """UDPserver -i IFACE: the Realtek Wi-Fi test server (for the MP tool) on the interface."""
+    iface = argv[argv.index("-i") + 1] if "-i" in argv[:-1] else ""
+    if iface not in dev.s["ifaces_up"]:
+        raise Fail("UDPserver: %s: No such device" % iface)
+    if "UDPserver" not in dev.s["processes"]:
+        dev.s["processes"].append("UDPserver")
+    return "UDPserver: Realtek MP test server started on %s\n" % iface
 
 
 E2P_MAC_WORDS = {"ra0": ("wifi_mac", {0x04: 0, 0x06: 1, 0x08: 2}, "lan_mac", {0x28: 0, 0x2A: 1, 0x2C: 2}),

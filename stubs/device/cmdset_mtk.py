@@ -12,7 +12,8 @@
 #   - the key-test files /tmp/wpstest, /tmp/restoretest, /tmp/restorekey, /tmp/keytest: a test starts by writing 0
 #     into them and reading them back; with key_autopress the operator presses the keys right after that read-back of
 #     /tmp/keytest (or right after /tmp/keytest is re-created empty, the has_keys scheme). A pressed wps or restore
-#     key puts 1 into its file, and /tmp/keytest logs each pressed key as "<key>:".
+#     key puts 1 into its file, and /tmp/keytest logs each pressed key as "<key>:". Profile "altair" (TypeAltairMTK)
+#     keeps these files the same way.
 # The ubus objects no other set answers (cm, doublecard chipuid/virtualiccid, www var.js) answer for every profile.
 import cmdset_cp
 import core
@@ -181,7 +182,7 @@ def press_keys(dev):
     s["key_pressed"] = 1
 
 
-@vfile(r"/tmp/(wpstest|restoretest|restorekey|keytest)", profiles=MTK)
+@vfile(r"/tmp/(wpstest|restoretest|restorekey|keytest)", profiles=MTK + ("altair",))
 def f_key_files(dev, path, data=None):
     s = dev.s
     files = s["files"]

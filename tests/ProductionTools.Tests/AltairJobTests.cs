@@ -137,6 +137,28 @@ namespace ProductionTools.Tests
         }
 
         [Fact]
+        public void AltairMtkFlagFileKeyTestSeesTheResetThenThePressedKeys()
+        {
+            // the four flag files: KeyTest wants them all 0 right after its reset, ReadKeyTest counts the 1s
+            PlatService p = Altair(PlatformType.TypeAltairMTK);
+            Global.funcTestCfg.CPEkeynum = "2";
+            string msg = "", keys = "", read = "";
+            Assert.True(p.KeyTest(ref keys, ref msg), msg);
+            Assert.True(p.ReadKeyTest(keys, ref read, ref msg), msg);
+        }
+
+        [Fact]
+        public void ReadsTheChargingSource()
+        {
+            PlatService p = Altair(PlatformType.TypeAltair);
+            string msg = "", charger = "";
+            Assert.True(p.ReadCharger(ref charger, ref msg), msg);
+            Assert.Equal("charger", charger);
+            Stand.Device("set charging_source=none");
+            Assert.False(p.ReadCharger(ref charger, ref msg));
+        }
+
+        [Fact]
         public void ReadsFailWhenTheModuleRefusesOrTheInterfaceIsDown()
         {
             PlatService p = Altair(PlatformType.TypeAltairMTK, "wifi_mac_5g=C0FFEE000005");

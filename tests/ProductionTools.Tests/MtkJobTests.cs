@@ -42,6 +42,8 @@ namespace ProductionTools.Tests
             Global.appConfig.FlashBP = "YES";
             Assert.True(plat.ReadIMEI(ref v, ref msg), msg);
             Assert.Equal("867400020316133", v);
+            // a second write on the same device (over SSH its wireless file is already removed)
+            Assert.True(plat.WriteIMEI("352099001761499", ref msg), msg);
             Assert.True(plat.WriteIMEI("352099001761481", ref msg), msg);
             Assert.True(plat.WriteSN("SN2025000777", ref msg), msg);
             Assert.True(plat.WritePCBASN("PCBA2025000777", ref msg), msg);
@@ -217,13 +219,40 @@ namespace ProductionTools.Tests
         }
 
         [Fact]
-        public void AnImeiOutsideTheCompareRuleIsNotWritten()
+        public void AnImeiOutsideTheCompareRuleOrRefusedByTheDeviceIsNotWritten()
         {
             PlatService plat = Mtk("serial");
             Global.compareItem.CheckIMEI = "8674";
             Assert.False(plat.WriteIMEI("352099001761481", ref msg));
             Assert.Equal(Global.language.msgLan.CheckIMEIFail, msg);
             Assert.Contains("\"imei\": \"867400020316133\"", Stand.Device("get imei"));
+
+            // the AT route: the device answers the write with a plain ERROR
+            Global.compareItem.CheckIMEI = "";
+            Stand.Device("set 'at_refuse=[\"AT.MRD_IMEI=W.*\"]'");
+            Assert.False(plat.WriteIMEI("352099001761481", ref msg));
+            Assert.StartsWith(Global.language.msgLan.WriteIMEIFail, msg);
+        }
+
+        [Fact]
+        public void AddsAndDeletesAUserOverSsh()
+        {
+            PlatService plat = Mtk("ssh");
+            Assert.True(plat.AddUser("tester", "pw123", ref msg), msg);
+            Assert.Contains("tester:x:1000:1000:Linux User,,,:/home/tester:/bin/ash", Stand.Device("sh 'cat /etc/passwd'"));
+            Global.appConfig.KingKey = "YES";
+            Assert.True(plat.DelUser("tester", ref msg), msg);
+            Assert.DoesNotContain("tester", Stand.Device("sh 'cat /etc/passwd'"));
+        }
+
+        [Fact]
+        public void OpensTheRealtekWifiTestServer()
+        {
+            PlatService plat = Mtk("ssh");
+            Assert.True(plat.OpenRealtekwifiOpt(ref v, ref msg), msg);
+            Assert.Contains("UDPserver", Stand.Device("get processes"));
+            Stand.Device("set ifaces_up=[]");
+            Assert.False(plat.OpenRealtekwifiOpt(ref v, ref msg));
         }
 
         [Fact]

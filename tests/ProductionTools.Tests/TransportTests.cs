@@ -225,7 +225,8 @@ namespace ProductionTools.Tests
             Assert.Contains("861234567890128", output);
 
             output = "";
-            Assert.True(SSHHelperEx.GetInstance().Connect().RunSSHCommands(new[] { "echo a", "echo b" }, ref output, ref msg), msg);
+            // the batch form says whether the batch ran: a command's own exit code does not fail it, as it fails one command
+            Assert.True(SSHHelperEx.GetInstance().Connect().RunSSHCommands(new[] { "echo a", "no_such_command", "echo b" }, ref output, ref msg), msg);
             Assert.Contains("a", output);
             Assert.Contains("b", output);
             Assert.False(SSHHelperEx.GetInstance().Connect().RunSSHCommand("no_such_command", ref output, ref msg));

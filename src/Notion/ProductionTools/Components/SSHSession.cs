@@ -57,29 +57,34 @@ namespace Notion.ProductionTools.Components
         /// </summary>
         public bool RunSSHCommand(string cmd, ref string output, ref string msg)
         {
-            return RunSSHCommands(new string[] { cmd }, ref output, ref msg);
+            lock (m_lock)
+            {
+                output = "";
+                return Ready(ref msg) && RunOnce(cmd, ref output, ref msg);
+            }
         }
 
         /// <summary>
-        /// 依次执行多条命令，output 为各条标准输出的连接；全部退出码为 0 时返回 true
+        /// 依次执行多条命令，output 为各条标准输出的连接；各条都在连接上执行了时返回 true
+        /// （不看各条的退出码，调用方从读回的输出判断）
         /// </summary>
         public bool RunSSHCommands(string[] cmds, ref string output, ref string msg)
         {
             lock (m_lock)
             {
                 StringBuilder sb = new StringBuilder();
-                bool ok = true;
+                bool ran = true;
                 foreach (string cmd in cmds)
                 {
                     string one = "";
-                    if (!Ready(ref msg) || !RunOnce(cmd, ref one, ref msg))
+                    if (!Ready(ref msg) || (!RunOnce(cmd, ref one, ref msg) && !Ready(ref msg)))
                     {
-                        ok = false;
+                        ran = false;
                     }
                     sb.Append(one);
                 }
                 output = sb.ToString();
-                return ok;
+                return ran;
             }
         }
 

@@ -1677,9 +1677,9 @@ namespace Notion.ProductionTools.Serial
                 result = ExecCmd(stCmd,ref msg);
 
                 // 结果中找OK，找到则成功
-                if (-1 != result.IndexOf("CME ERROR"))
+                if (-1 == result.IndexOf("OK"))
                 {
-                    msg = Global.language.msgLan.WriteIMEIFail + "[CME ERROR]";
+                    msg = Global.language.msgLan.WriteIMEIFail + msg;
                     return false;
                 }
             }
