@@ -1,7 +1,8 @@
 # Device stand-in (a host these machines lack): the AT commands of the CP platforms (Type1802, Type1802S, Type1803,
-# Type1826, Type1903L, Type1903SC; AbstractCPBase and PlatService; the dial-up of Function/DialUp), answered from the device state in the layouts
-# their parsers read (shared/notes/serial_cp.md 2.6). Where two parsers read one command differently the reply
-# carries what each needs (AT*READVER holds the 1802, 1903L and 1903SC labels; AT+SDCARD? both spellings).
+# Type1826, Type1903L, Type1903SC; AbstractCPBase and PlatService; the dial-up of Function/DialUp), answered from the
+# device state in the layouts their parsers read (shared/notes/serial_cp.md 2.6). Where two parsers read one command
+# differently the reply carries what each needs (AT*READVER holds the 1802, 1903L and 1903SC labels; AT+SDCARD? both
+# spellings).
 import re
 
 import core

@@ -1,7 +1,8 @@
 # Device stand-in (a host these machines lack): the device's Linux side, for the shell commands the program runs over
 # SSH (main system 127.0.0.2, module 127.0.0.3) and through the modem's at%exe="...": files, uci, fw_printenv/fw_setenv,
 # iwpriv (Realtek efuse, MediaTek e2p words), ifconfig, lsmod/insmod, killall, reboot, serial_atcmd, sysupgrade/mtd,
-# md5sum, the user accounts (/etc/passwd, mkdir, adduser, sed -i "<n>d"), UDPserver, and the ubus objects the CP code and Serial/Base/Ubus.cs call. Everything reads and writes the device state.
+# md5sum, the user accounts (/etc/passwd, mkdir, adduser, sed -i "<n>d"), UDPserver, and the ubus objects the CP code
+# and Serial/Base/Ubus.cs call. Everything reads and writes the device state.
 import hashlib
 import re
 
