@@ -134,6 +134,11 @@ namespace ProductionTools.Tests
             string leds = Stand.Device("get leds");
             Assert.Contains("\"led_signal1\": 1", leds);
             Assert.Contains("\"" + Global.funcTestCfg.AltairCpLedNum + "LED_CUST\": 1", leds);
+
+            // the module refuses the CP LED command: the LED step fails
+            Stand.Device("set 'at_refuse=[\"at.exe=.*set_sigled.*\"]'");
+            Assert.False(p.LedOn(ref led, ref msg, new[] { "led_signal1" }));
+            Assert.Equal(Global.language.msgLan.LedOnFail, msg);
         }
 
         [Fact]

@@ -365,6 +365,15 @@ namespace ProductionTools.Tests
         }
 
         [Fact]
+        public void UbusWritesTheSerialNumbersAsOneJsonObject()
+        {
+            Plat(PlatformType.Type1826, true);
+            string msg = "";
+            Assert.True(new Ubus().set_sn_imei_info("PCBA2025000321", "SN2025000321", "", ref msg), msg);
+            Assert.Equal("PCBA2025000321 SN2025000321", (string)Device("pcbasn") + " " + (string)Device("sn"));
+        }
+
+        [Fact]
         public void The5GKeyIsTheFirstEnabledSsids()
         {
             // the main 5G SSID is off, a guest SSID with a short name is on

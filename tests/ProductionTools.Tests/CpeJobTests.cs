@@ -186,7 +186,7 @@ namespace ProductionTools.Tests
         }
 
         [Fact]
-        public void WritesSerialNumbersAndWifiMac()
+        public void WritesSerialNumbersMacsAndBands()
         {
             PlatService plat = Cpe();
             Assert.True(plat.WriteSN("SN2025000777", ref msg), msg);
@@ -194,6 +194,14 @@ namespace ProductionTools.Tests
             Assert.True(plat.WriteWIFIMAC("A0:B1:C2:D3:E4:77", ref msg), msg);
             Assert.Matches("\"sn\": \"SN2025000777\",\\s*\"pcbasn\": \"PCBA2025000777\",\\s*\"wifi_mac\": \"A0B1C2D3E477\"",
                 Stand.Device("get sn pcbasn wifi_mac"));
+
+            // the device MAC and the bands go to the device as AT commands, with no factory reset
+            Assert.True(plat.WriteMAC("A0:B1:C2:D3:E4:55", ref msg), msg);
+            Assert.Equal(Msg.WriteMACSucc, msg);
+            Assert.False(plat.WriteBand("1,3", "1,3,40", ref msg));
+            Assert.Equal(Msg.NOFunction + "[SyncBandGki]", msg);
+            Assert.Matches("\"mac\": \"A0B1C2D3E455\",\\s*\"band\": \"1,3\",\\s*\"lte_band\": \"1,3,40\",\\s*\"reboots\": 0",
+                Stand.Device("get mac band lte_band reboots"));
         }
 
         [Fact]

@@ -83,6 +83,15 @@ namespace ProductionTools.Tests
             Assert.Equal(2200, Global.sshConfig.port);
             Assert.Equal("web9", Global.appConfig.WebUIUser);
             Assert.Equal("/tmp/ttyX", Global.serialsConfig.portName);
+
+            // a port that is no number fails the save before any setting changes
+            using (UCsshConfig ssh = new UCsshConfig())
+            {
+                Find<TextBox>(ssh, "txtsshIPAddress").Text = "127.0.0.8";
+                Find<TextBox>(ssh, "txtsshPort").Text = "";
+                Assert.Throws<FormatException>(() => ssh.Save());
+            }
+            Assert.Equal("127.0.0.9", Global.sshConfig.Gateway);
         }
 
         [Fact]

@@ -84,8 +84,7 @@ namespace Notion.ProductionTools.Components
                         buf[i] =(byte)m_sp.ReadByte();
                     }
                     // Hex text is built with a trailing space after every byte, e.g. bytes 0x4F
-                    // 0x4B give "4F 4B ", while CMD has no spaces, so CMD can only match when the
-                    // reply holds exactly one byte.
+                    // 0x4B give "4F 4B "; CMD and the OK/ERROR marks below are put in the same form.
                     String str = ToHexString(buf);
                     sb.Append(str);
                     string temp = sb.ToString(); 
@@ -95,13 +94,10 @@ namespace Notion.ProductionTools.Components
                 {
                     Manu.Set();
                 }
-                    // OK and ERROR are searched as literal text in hex output, so they only match
-                    // if hex digit pairs happen to spell them; in practice this mostly ends on
-                    // Flag or on the caller's timeout.
                     int IndexCmd = temp.LastIndexOf(CMD);
-                    int IndexOk = temp.LastIndexOf("OK");
-                    int IndexError = temp.LastIndexOf("ERROR");
-                    int IndexCmeError = temp.LastIndexOf("CME ERROR");
+                    int IndexOk = temp.LastIndexOf(ToHexString(Encoding.ASCII.GetBytes("OK")));
+                    int IndexError = temp.LastIndexOf(ToHexString(Encoding.ASCII.GetBytes("ERROR")));
+                    int IndexCmeError = temp.LastIndexOf(ToHexString(Encoding.ASCII.GetBytes("CME ERROR")));
                     if (-1 != IndexCmd)
                     {
                         if ((-1 != IndexOk || -1 != IndexError) || -1 != IndexCmeError)
@@ -149,7 +145,7 @@ namespace Notion.ProductionTools.Components
                 sb.Clear();
                 if (!m_sp.IsOpen)
                     m_sp.Open();
-                CMD =byteToHexStr(buffer);
+                CMD =ToHexString(buffer);
                 Manu = new ManualResetEvent(false);
                 
                 
@@ -197,7 +193,7 @@ namespace Notion.ProductionTools.Components
                 for (int i = 0; i < listCmds.Count;i++)
                 {
                     byte[] buffer = listCmds.ElementAt(i);
-                    CMD = byteToHexStr(buffer);
+                    CMD = ToHexString(buffer);
                     Manu = new ManualResetEvent(false);
                     m_sp.Write(buffer, 0, buffer.Length);
                     IsGetSignal = Manu.WaitOne(m_serialsConfig.timeout);                    

@@ -1763,8 +1763,9 @@ namespace Notion.ProductionTools.Components
             string datagram = "<?xml version=\"1.0\" encoding=\"US - ASCII\"?> "
                                         + "<RGW><param><method>call</method>"
                                         + "<session>000</session>"
-                                        + "<obj_path>router</obj_path>"
-                                        + "<obj_method>router_call_rst_factory</obj_method></param>"
+                                        + "<obj_path>version</obj_path>"
+                                        + "<obj_method>set_atcmd_info</obj_method></param>"
+                                        + "<version><atcmd>AT*LTEBAND=" + lteBand + "</atcmd></version>"
                                         + "</RGW>";
             GetData(datagram);
             if (-1 != Result.IndexOf("OK"))
@@ -1788,16 +1789,17 @@ namespace Notion.ProductionTools.Components
             string datagram = "<?xml version=\"1.0\" encoding=\"US - ASCII\"?> "
                             + "<RGW><param><method>call</method>"
                             + "<session>000</session>"
-                            + "<obj_path>router</obj_path>"
-                            + "<obj_method>router_call_rst_factory</obj_method></param>"
+                            + "<obj_path>version</obj_path>"
+                            + "<obj_method>set_atcmd_info</obj_method></param>"
+                            + "<version><atcmd>AT+MIFIMAC=W," + mac + "</atcmd></version>"
                             + "</RGW>";
             GetData(datagram);
             if (-1 != Result.IndexOf("OK"))
             {
-                msg = Global.language.msgLan.SetProductModeSucc;
+                msg = Global.language.msgLan.WriteMACSucc;
                 return true;
             }
-            msg = Global.language.msgLan.SetProductModeFail;
+            msg = Global.language.msgLan.WriteMACFail;
             return false;
         }
 
@@ -1994,7 +1996,8 @@ namespace Notion.ProductionTools.Components
                                    + "<RGW><param><method>call</method>"
                                    + "<session>000</session>"
                                    + "<obj_path>version</obj_path>"
-                                   + "<obj_method>get_sn_imei_info</obj_method></param>"
+                                   + "<obj_method>set_atcmd_info</obj_method></param>"
+                                   + "<version><atcmd>AT*BAND=" + bandW + "</atcmd></version>"
                                    + "</RGW>";
             GetData(datagram);
 

@@ -29,10 +29,10 @@ namespace Notion.ProductionTools.Function
             }
             // The offset of 7 is the length of "+CEREG:", so the text starts just after the tag.
             rev = rev.Substring(rev.LastIndexOf("+CEREG:") + 7);
-            // In a +CEREG reply, the second comma field is the registration state. Per 3GPP
-            // 27.007, 1 means registered on the home network and 5 means registered while roaming;
-            // every other value is treated as failure.
-            status = rev.Split(',')[1].Trim();
+            // In a +CEREG reply, the second comma field is the registration state, up to the line
+            // end (the final OK follows it). Per 3GPP 27.007, 1 means registered on the home
+            // network and 5 means registered while roaming; every other value is treated as failure.
+            status = rev.Split(',')[1].Split('\r', '\n')[0].Trim();
             if (status != "1" && status != "5")
             {
                 msg = "Query the status of the annotation network failed!";
@@ -81,7 +81,7 @@ namespace Notion.ProductionTools.Function
                 return false;
             }
             revdata = revdata.Substring(revdata.LastIndexOf("+CEREG:") + 7);
-            string status = revdata.Split(',')[1].Trim();
+            string status = revdata.Split(',')[1].Split('\r', '\n')[0].Trim();
             if (status != "1"&&status!="5" )
             {
                 msg = "Query the status of the annotation network failed!";

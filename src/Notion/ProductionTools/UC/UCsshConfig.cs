@@ -72,11 +72,11 @@ namespace Notion.ProductionTools.UC
 
         public void Save()
         {
+            // Throws on an empty or non-numeric port before any setting changes.
+            int port = Convert.ToInt32(txtsshPort.Text);
             Global.sshConfig.Gateway = txtsshIPAddress.Text;
             Global.sshConfig.ModuleGateway = txtCpGateway.Text;
-            // Throws on an empty or non-numeric port before any key is written, but after both
-            // gateways in Global.sshConfig have already changed.
-            Global.sshConfig.port = Convert.ToInt32(txtsshPort.Text);
+            Global.sshConfig.port = port;
             Global.sshConfig.wifiMode = (AllEnum.WIFIModeType)(chkwifiMode.Checked ? 1 :0);
 
             SystemConfig.WriteConfigData("sshGateway", Global.sshConfig.Gateway, true);

@@ -122,7 +122,7 @@ namespace Notion.ProductionTools.Serial.Base
             // mode. Its success does not override an earlier failure.
             cmd = string.Format("at%srvchange=\"comm\",\"{0}\"", chsumValue);
             res = ExecCmd(cmd, ref msg, false);
-            if (-1 != res.IndexOf("%SRVCHANGE: comm mode") || -1 != res.IndexOf("OK"))
+            if (-1 != res.IndexOf("%SRVCHANGE: comm mode") && -1 != res.IndexOf("OK"))
             {
                 mode = "commercial";
             }

@@ -345,8 +345,8 @@ namespace Notion.ProductionTools.Serial.Base
                     imei = imei.Substring(0, 14);
                     imei = string.Format("\"imei\":\"{0}\",", imei);
                 }
-                // The fragments carry no braces, so the argument is a bare key list, for example
-                // "sn":"X","imei":"12345678901234".
+                // The fragments carry no braces; the key list is wrapped in them below, for
+                // example {"sn":"X","imei":"12345678901234"}.
                 string args = pcbasn + sn + imei;
                 // Removes the comma left by whichever field came last; with all three empty the
                 // argument is an empty string.
@@ -354,7 +354,7 @@ namespace Notion.ProductionTools.Serial.Base
                 {
                     args = args.Substring(0, args.Length - 1);
                 }
-                string cmd = string.Format("ubus call version set_sn_imei_info '{0}'", EscapeSingleQuoted(args));
+                string cmd = string.Format("ubus call version set_sn_imei_info '{{{0}}}'", EscapeSingleQuoted(args));
                 if (SSHHelperEx.GetInstance().Connect().RunSSHCommand(cmd, ref result, ref msg) && !string.IsNullOrEmpty(result))
                 {
                     Dictionary<string, object> rsp = JsonConvert.DeserializeObject<Dictionary<string, object>>(result);

@@ -205,8 +205,8 @@ namespace Notion.ProductionTools.Serial.Platform
             // so that bStatus only reports whether both steps succeeded.
             cmd = String.Format(@"at%srvchange=""comm"",""{0}""", chsumValue);
             retMsg = ExecCmd(cmd, ref msg, false, true);
-            // A bare OK is accepted as well as the explicit "comm mode" reply.
-            if (retMsg.IndexOf("%SRVCHANGE: comm mode") != -1 || retMsg.IndexOf("OK") != -1)
+            // The explicit "comm mode" reply and the final OK are both needed.
+            if (retMsg.IndexOf("%SRVCHANGE: comm mode") != -1 && retMsg.IndexOf("OK") != -1)
             {
                 mode = "commercial";
 

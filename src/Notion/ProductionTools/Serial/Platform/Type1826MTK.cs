@@ -123,9 +123,8 @@ namespace Notion.ProductionTools.Serial.Platform
             // device is not left in debug mode.
             atcmd = string.Format("at%srvchange=\"comm\",\"{0}\"", chsumValue);
             result = ExecCmd(atcmd, ref msg, false);
-            // Either the mode text or a plain "OK" counts as success, because any OK in the reply
-            // is enough.
-            if (-1 != result.IndexOf("%SRVCHANGE: comm mode") ||
+            // Both the mode text and the final "OK" are needed.
+            if (-1 != result.IndexOf("%SRVCHANGE: comm mode") &&
                 -1 != result.IndexOf("OK"))
             {
                 mode = "commercial";

@@ -409,14 +409,17 @@ namespace Notion.ProductionTools.Serial.Platform
                 return false;
             }
 
-            // 29 is the length of "efuse_get:HW_WLAN0_WLAN_ADDR=". If the marker is absent, npos
-            // is -1 and the value is taken from offset 28 of the reply.
+            // 29 is the length of "efuse_get:HW_WLAN0_WLAN_ADDR=". A reply without the marker
+            // fails.
             int npos = strlist.IndexOf("efuse_get:HW_WLAN0_WLAN_ADDR=");
+            if (npos == -1)
+            {
+                return false;
+            }
             wifimac = strlist.Substring(npos + 29);
 
-            // The end of the value is "\n\r", not "\r\n". If that sequence is absent, eol is -1
-            // and Substring throws.
-            int eol = wifimac.IndexOf("\n\r");
+            // The value runs to the end of its line; the final OK comes on a later line.
+            int eol = wifimac.IndexOf("\r\n");
             wifimac = wifimac.Substring(0, eol);
 
             // The raw hex is upper-cased, then passed to CovertMac with ":" as the separator.

@@ -410,15 +410,11 @@ namespace Notion.ProductionTools.Serial.Platform
                     }
 
                     r = SSHModelHelper.GetInstance().Connect().RunSSHCommand(cmdcp, ref strResult, ref msg);
-                    // OK in the reply is checked only when the SSH call succeeded. A failed call
-                    // falls through and still reports success.
-                    if (r)
+                    // A failed SSH call or a reply without OK fails the CP LED step.
+                    if (!r || strResult.IndexOf("OK") == -1)
                     {
-                        if (strResult.IndexOf("OK") == -1)
-                        {
-                            msg = Global.language.msgLan.LedOnFail;
-                            return false;
-                        }
+                        msg = Global.language.msgLan.LedOnFail;
+                        return false;
                     }
                 }
 
