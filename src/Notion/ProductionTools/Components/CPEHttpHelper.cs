@@ -1760,15 +1760,7 @@ namespace Notion.ProductionTools.Components
         /// <returns></returns>
         internal bool WriteLteBand(string lteBand, ref string msg)
         {
-            string datagram = "<?xml version=\"1.0\" encoding=\"US - ASCII\"?> "
-                                        + "<RGW><param><method>call</method>"
-                                        + "<session>000</session>"
-                                        + "<obj_path>version</obj_path>"
-                                        + "<obj_method>set_atcmd_info</obj_method></param>"
-                                        + "<version><atcmd>AT*LTEBAND=" + lteBand + "</atcmd></version>"
-                                        + "</RGW>";
-            GetData(datagram);
-            if (-1 != Result.IndexOf("OK"))
+            if (SetatCmdInfo("AT*LTEBAND=" + lteBand, null, ref msg))
             {
                 msg = Global.language.msgLan.WriteBANDSucc + "[lte]";
                 return true;
@@ -1786,15 +1778,7 @@ namespace Notion.ProductionTools.Components
         /// <returns></returns>
         internal bool WriteMAC(string mac, ref string msg)
         {
-            string datagram = "<?xml version=\"1.0\" encoding=\"US - ASCII\"?> "
-                            + "<RGW><param><method>call</method>"
-                            + "<session>000</session>"
-                            + "<obj_path>version</obj_path>"
-                            + "<obj_method>set_atcmd_info</obj_method></param>"
-                            + "<version><atcmd>AT+MIFIMAC=W," + mac + "</atcmd></version>"
-                            + "</RGW>";
-            GetData(datagram);
-            if (-1 != Result.IndexOf("OK"))
+            if (SetatCmdInfo("AT+MIFIMAC=W," + mac, null, ref msg))
             {
                 msg = Global.language.msgLan.WriteMACSucc;
                 return true;
@@ -1992,16 +1976,7 @@ namespace Notion.ProductionTools.Components
         /// <returns></returns>
         internal bool WriteBand(string bandW, ref string msg)
         {
-            string datagram = "<?xml version=\"1.0\" encoding=\"US - ASCII\"?> "
-                                   + "<RGW><param><method>call</method>"
-                                   + "<session>000</session>"
-                                   + "<obj_path>version</obj_path>"
-                                   + "<obj_method>set_atcmd_info</obj_method></param>"
-                                   + "<version><atcmd>AT*BAND=" + bandW + "</atcmd></version>"
-                                   + "</RGW>";
-            GetData(datagram);
-
-            if (-1 != Result.IndexOf("OK"))
+            if (SetatCmdInfo("AT*BAND=" + bandW, null, ref msg))
             {
                 msg = Global.language.msgLan.WriteBANDSucc;
                 return true;
